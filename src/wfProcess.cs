@@ -3,8 +3,6 @@ using System.Linq;
 using cz.belletix.db;
 using JamesBase;
 using System.Data;
-using cz.belletix.Utils;
-using cz.belletix.workflow.workflowbase.TypedDataSets.tdsProcessTableAdapters;
 
 namespace cz.belletix.workflow.workflowbase
 {

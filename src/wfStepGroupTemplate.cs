@@ -1,5 +1,4 @@
 using System;
-using cz.belletix.workflow.workflowbase.TypedDataSets.tdsStepGroupTemplateTableAdapters;
 using cz.belletix.db;
 using JamesBase;
 using cz.belletix.workflow.workflowbase.TypedDataSets;

@@ -2,7 +2,6 @@ using System;
 using cz.belletix.db;
 using System.Data;
 using System.Collections;
-using cz.belletix.GeneralUtils;
 
 namespace cz.belletix.workflow.workflowbase
 {

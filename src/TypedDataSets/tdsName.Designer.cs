@@ -14,6 +14,11 @@ namespace cz.belletix.workflow.workflowbase.TypedDataSets {
         
         private NAM_NAMEDataTable tableNAM_NAME;
 
+        public tdsName() {
+            this.tableNAM_NAME = new NAM_NAMEDataTable();
+            base.Tables.Add(this.tableNAM_NAME);
+        }
+
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "18.0.0.0")]
         public NAM_NAMEDataTable NAM_NAME {
@@ -24,6 +29,74 @@ namespace cz.belletix.workflow.workflowbase.TypedDataSets {
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "18.0.0.0")]
         public delegate void NAM_NAMERowChangeEventHandler(object sender, NAM_NAMERowChangeEvent e);
+
+        /// <summary>
+        ///Represents the strongly named DataTable class.
+        ///</summary>
+        public partial class NAM_NAMEDataTable : global::System.Data.TypedTableBase<NAM_NAMERow> {
+            private global::System.Data.DataColumn columnID0;
+            private global::System.Data.DataColumn columnNAME;
+            private global::System.Data.DataColumn columnSHORTNAME;
+            private global::System.Data.DataColumn columnIDNAME;
+
+            public NAM_NAMEDataTable() {
+                this.TableName = "NAM_NAME";
+                this.columnID0 = new global::System.Data.DataColumn("ID0", typeof(long));
+                base.Columns.Add(this.columnID0);
+                this.columnNAME = new global::System.Data.DataColumn("NAME", typeof(string));
+                base.Columns.Add(this.columnNAME);
+                this.columnSHORTNAME = new global::System.Data.DataColumn("SHORTNAME", typeof(string));
+                base.Columns.Add(this.columnSHORTNAME);
+                this.columnIDNAME = new global::System.Data.DataColumn("IDNAME", typeof(long));
+                base.Columns.Add(this.columnIDNAME);
+            }
+
+            public global::System.Data.DataColumn ID0Column {
+                get {
+                    return this.columnID0;
+                }
+            }
+
+            public global::System.Data.DataColumn NAMEColumn {
+                get {
+                    return this.columnNAME;
+                }
+            }
+
+            public global::System.Data.DataColumn SHORTNAMEColumn {
+                get {
+                    return this.columnSHORTNAME;
+                }
+            }
+
+            public global::System.Data.DataColumn IDNAMEColumn {
+                get {
+                    return this.columnIDNAME;
+                }
+            }
+
+            public NAM_NAMERow this[int index] {
+                get {
+                    return ((NAM_NAMERow)(this.Rows[index]));
+                }
+            }
+
+            public NAM_NAMERow NewNAM_NAMERow() {
+                return ((NAM_NAMERow)(this.NewRow()));
+            }
+
+            public void AddNAM_NAMERow(NAM_NAMERow row) {
+                this.Rows.Add(row);
+            }
+
+            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
+                return new NAM_NAMERow(builder);
+            }
+
+            protected override global::System.Type GetRowType() {
+                return typeof(NAM_NAMERow);
+            }
+        }
 
         /// <summary>
         ///Represents strongly named DataRow class.
