@@ -586,9 +586,7 @@ namespace cz.belletix.workflow.workflowbase
 					if (!CanUserActStep(idUser)) return StepActionResult.USER_NOT_STEP_OWNER;
 				}
 
-				// The codeNextStepTemplate argument is not passed here, so the next step is looked
-				// up without a template filter.
-				long IdNextStep = GetNextStepId(true);
+				long IdNextStep = GetNextStepId(true, codeNextStepTemplate);
 				wfStep NextStep = new wfStep(DB, IdNextStep);
 				// The next step is looked up and loaded before the transaction begins, so a
 				// missing or ambiguous successor changes nothing.

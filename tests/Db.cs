@@ -38,10 +38,23 @@ namespace tests
             return wfUtils.GetSteps(db, idProcess, includeCanceled)[0].Tables[0].Rows.Cast<DataRow>().ToArray();
         }
 
-        /// <summary> The step template codes and state codes of the process's steps, in chain order. </summary>
+        /// <summary> The step template codes and state codes of the process's steps, in chain order (GetSteps gives a row per owner). </summary>
         public static string Chain(DBLib db, long idProcess, bool includeCanceled = false)
         {
-            return string.Join(" ", Steps(db, idProcess, includeCanceled).Select(r => r["STEPTEMPLATECODE"] + ":" + r["STATECODE"]));
+            return string.Join(" ", Steps(db, idProcess, includeCanceled).Select(r => r["STEPTEMPLATECODE"] + ":" + r["STATECODE"]).Distinct());
+        }
+
+        /// <summary> The id of the process's step of that template, as GetSteps lists it. </summary>
+        public static long StepId(DBLib db, long idProcess, string codeStepTemplate)
+        {
+            return Convert.ToInt64(Steps(db, idProcess).First(r => (string)r["STEPTEMPLATECODE"] == codeStepTemplate)["IDSTEP"]);
+        }
+
+        /// <summary> The codes of the actions taken on the step, oldest first. </summary>
+        public static string Actions(DBLib db, long idStep)
+        {
+            return string.Join(" ", Query(db, "SELECT L.CODE FROM STEPACTION A JOIN LIST L ON (A.IDACTTYPE = L.IDLIST) WHERE A.IDSTEP = @ID ORDER BY A.IDSTEPACTION", idStep)
+                .Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         public static DataTable Query(DBLib db, string sql, long id)
