@@ -208,6 +208,8 @@ namespace cz.belletix.workflow.workflowbase
 			stepRule.Id0 = idStep;
 			stepRule.Code = prefix + seq.ToString().PadLeft(6,' ');
 			stepRule.RuleDesc = ruleDesc;
+			stepRule.ValidFrom = now;
+			stepRule.ValidTo = wfConst.MaxDate;
 
 			if(stepRule.Save(idUser) < 0)
 				throw stepRule.LastError;
@@ -290,18 +292,14 @@ namespace cz.belletix.workflow.workflowbase
 				sqlCmd =
 					"SELECT IDSTEPTEMPLATE, IDSTEPGROUPTEMPLATE, GetObjectName(IDSTEPTEMPLATE, @CODELANG, @NOW) " +
 					"FROM STEPTEMPLATE " +
-					"WHERE IDSTEPTEMPLATE IN = (@IDSTEPTEMPLATES) " +
-					"ORDER BY DECODE(IDSTEPTEMPLATE, " + orderByExpression + ", 99)";
+					"WHERE IDSTEPTEMPLATE IN (" + stepToAdd.TrimEnd(',', ' ') + ") " +
+					"ORDER BY DECODE(IDSTEPTEMPLATE, " + orderByExpression + "99)";
 
 				prms = new ParameterCollection(DB);
-				prms.AddString("IDSTEPTEMPLATES", stepToAdd);
 				prms.AddString("CODELANG", GetDefaultLanguage());
 				prms.AddDateTime("NOW", DateTime.Now);
 
-				// The result is read into currentSteps, while the returned stepDs holds only the
-				// empty stepTable.
-				currentSteps = new DataTable();
-				DB.FillDataTable(currentSteps, sqlCmd, prms);
+				DB.FillDataTable(stepTable, sqlCmd, prms);
 			}
 
 			return stepDs;
