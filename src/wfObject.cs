@@ -34,6 +34,8 @@ namespace cz.belletix.workflow.workflowbase
             : base(LibDb, ID)
         {
             this.mCodeLanguage = codeLanguage;
+            // The base constructor loaded the object in the default language.
+            Load(ID);
         }
 
         public wfObject(DBLib LibDb, string codeLanguage)
