@@ -131,17 +131,20 @@ namespace tests
         }
 
         [Fact]
-        public void AddStepAppendsAStepAfterTheLastOneWithItsIntervalsAndRules()
+        public void AddStepAppendsStepsAfterTheLastOneWithTheirGroupIntervalsAndRules()
         {
             var db = Db.Open();
             long idProcess = Db.StartProcess(db);
             var rule = new RuleDescription { IdStepRuleTemplate = 1054, ruleDesc = "File the documents twice." };
 
-            wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE" }, new[] { rule }, Db.User);
+            wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE", "ARCHIVE" }, new[] { rule }, Db.User);
 
             Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT ARCHIVE:INSERT", Db.Chain(db, idProcess));
-            DataRow archive = Db.Steps(db, idProcess).Last();
-            Assert.Equal(Db.Steps(db, idProcess)[2]["IDSTEPGROUP"], archive["IDSTEPGROUP"]);
+            DataRow[] steps = Db.Steps(db, idProcess);
+            Assert.Equal(5, steps.Length);
+            DataRow archive = steps[4];
+            Assert.Equal(new object[] { "Spisovna", 1013L }, new[] { archive["STEPGROUPNAME"], archive["IDSTEPGROUPTEMPLATE"] });
+            Assert.Equal(steps[3]["IDSTEPGROUP"], archive["IDSTEPGROUP"]);
             long idArchive = Convert.ToInt64(archive["IDSTEP"]);
             Assert.Equal(10, Db.Count(db, "SELECT DAYS FROM STEPINTERVAL WHERE IDSTEP = @ID", idArchive));
             Assert.Contains("<RULEDESC>File the documents twice.</RULEDESC>", wfUtils.GetStepRuleDescriptions(db, new[] { idArchive }).Single().ruleDesc);
