@@ -21,6 +21,7 @@ namespace tests
             long idProcess = Db.CreateProcess(db);
             long idFirst = wfProcess.GetFirstStepId(db, idProcess);
 
+            Assert.Equal(StepActionResult.INVALID_STEP_STATE, new wfStep(db, idFirst).OpenStep(Db.User, new[] { Db.User }, false));
             Assert.Equal(StepActionResult.ACTION_OK, new wfStep(db, idFirst).OpenStep(Db.User, new[] { Db.User, Db.Reviewer }, true));
 
             Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT", Db.Chain(db, idProcess));
@@ -114,6 +115,21 @@ namespace tests
             Assert.Contains(rules, r => r.IdStepRuleTemplate == 1052 && r.ruleDesc.Contains("<IDSTEP>" + idNewReview + "</IDSTEP>") && r.ruleDesc.Contains("Check the budget too."));
             Assert.Contains(rules, r => r.IdStepRuleTemplate == 1053 && r.ruleDesc.Contains("<IDSTEP>" + idNewApprove + "</IDSTEP>") && r.ruleDesc.Contains("The budget covers the request."));
             Assert.Equal(idNewReview, wfUtils.GetActiveStep(db, idProcess));
+        }
+
+        [Fact]
+        public void BackToATemplateWithoutAStepThrowsAndChangesNothing()
+        {
+            var db = Db.Open();
+            long idProcess = Db.StartProcess(db);
+            var attributes = Owners(Db.User);
+            attributes[wfActionAttributeType.CodeStepTemplateReturnTo] = "ARCHIVE";
+
+            Assert.ThrowsAny<Exception>(() => wfUtils.ActStep(db, idProcess, "SUBMIT", "BACK", attributes, Db.Reviewer, false));
+
+            Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT", Db.Chain(db, idProcess));
+            Assert.Equal(new[] { Db.User }, wfStep.getStepOwners(db, idProcess, "SUBMIT"));
+            Assert.Equal("OPEN", Db.Actions(db, Db.StepId(db, idProcess, "SUBMIT")));
         }
 
         [Fact]
