@@ -41,7 +41,7 @@ namespace tests
         /// <summary> The step template codes and state codes of the process's steps, in chain order (GetSteps gives a row per owner). </summary>
         public static string Chain(DBLib db, long idProcess, bool includeCanceled = false)
         {
-            return string.Join(" ", Steps(db, idProcess, includeCanceled).Select(r => r["STEPTEMPLATECODE"] + ":" + r["STATECODE"]).Distinct());
+            return string.Join(" ", Steps(db, idProcess, includeCanceled).GroupBy(r => r["IDSTEP"]).Select(g => g.First()["STEPTEMPLATECODE"] + ":" + g.First()["STATECODE"]));
         }
 
         /// <summary> The id of the process's step of that template, as GetSteps lists it. </summary>

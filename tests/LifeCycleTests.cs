@@ -155,9 +155,8 @@ namespace tests
 
             wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE", "ARCHIVE" }, new[] { rule }, Db.User);
 
-            Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT ARCHIVE:INSERT", Db.Chain(db, idProcess));
+            Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT ARCHIVE:INSERT ARCHIVE:INSERT", Db.Chain(db, idProcess));
             DataRow[] steps = Db.Steps(db, idProcess);
-            Assert.Equal(5, steps.Length);
             DataRow archive = steps[4];
             Assert.Equal(new object[] { "Spisovna", 1013L }, new[] { archive["STEPGROUPNAME"], archive["IDSTEPGROUPTEMPLATE"] });
             Assert.Equal(steps[3]["IDSTEPGROUP"], archive["IDSTEPGROUP"]);
