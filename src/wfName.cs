@@ -207,9 +207,9 @@ namespace cz.belletix.workflow.workflowbase
             {
                 try // pokus o rollback transakce
                 {
-                    // Rolls back even a caller's transaction, so an outer unit of work is lost
-                    // too; rollback errors are swallowed so the original error is kept.
-                    base.DB.RollbackTransaction();
+                    // Only a transaction opened here is rolled back; rollback errors are
+                    // swallowed so the original error is kept.
+                    if (!transactionOpen) base.DB.RollbackTransaction();
                 }
                 catch
                 {
@@ -285,7 +285,7 @@ namespace cz.belletix.workflow.workflowbase
             {
                 try // pokus o rollback transakce
                 {
-                    base.DB.RollbackTransaction();
+                    if (!transactionOpen) base.DB.RollbackTransaction();
                 }
                 catch
                 {

@@ -162,7 +162,7 @@ namespace cz.belletix.workflow.workflowbase
             {
                 try // pokus o rollback transakce
                 {
-                    base.DB.RollbackTransaction();
+                    if (!transactionOpen) base.DB.RollbackTransaction();
                 }
                 catch
                 {
@@ -184,37 +184,43 @@ namespace cz.belletix.workflow.workflowbase
             bool transactionOpen = db.IsTransactionOpen; // if transaction is running -> not close transaction
             if (!transactionOpen) db.BeginTransaction();
 
-            // FOR UPDATE locks the code's row until commit so concurrent callers get distinct
-            // numbers; the value is computed before the increment so both match. Example:
-            // CurrentValue 41 returns 42 and stores 42.
-            string query = "SELECT (CurrentValue + 1) CurrVal FROM SequenceCode WHERE Code = @CODE FOR UPDATE";
-            ParameterCollection pc = new ParameterCollection(db);
-            pc.AddString("CODE", code);
-            DataTable dt = new DataTable();
-            db.FillDataTable(dt, query, pc);
-            // With no row the first value is 1; two callers inserting the same new code at once
-            // are not serialized by the row lock.
-            if (dt.Rows.Count > 0)
+            try
             {
-                query = "UPDATE SequenceCode SET CurrentValue = CurrentValue + 1 WHERE Code = @CODE";
-                pc = new ParameterCollection(db);
+                // FOR UPDATE locks the code's row until commit so concurrent callers get distinct
+                // numbers; the value is computed before the increment so both match. Example:
+                // CurrentValue 41 returns 42 and stores 42.
+                string query = "SELECT (CurrentValue + 1) CurrVal FROM SequenceCode WHERE Code = @CODE FOR UPDATE";
+                ParameterCollection pc = new ParameterCollection(db);
                 pc.AddString("CODE", code);
-                db.ExecuteNonQuery(query, pc);
-                nRetVal = Convert.ToInt64(dt.Rows[0]["CurrVal"]);
+                DataTable dt = new DataTable();
+                db.FillDataTable(dt, query, pc);
+                // With no row the first value is 1; two callers inserting the same new code at once
+                // are not serialized by the row lock.
+                if (dt.Rows.Count > 0)
+                {
+                    query = "UPDATE SequenceCode SET CurrentValue = CurrentValue + 1 WHERE Code = @CODE";
+                    pc = new ParameterCollection(db);
+                    pc.AddString("CODE", code);
+                    db.ExecuteNonQuery(query, pc);
+                    nRetVal = Convert.ToInt64(dt.Rows[0]["CurrVal"]);
+                }
+                else
+                {
+                    query = "INSERT INTO SequenceCode (Code, CurrentValue) VALUES (@CODE, @VAL)";
+                    pc = new ParameterCollection(db);
+                    pc.AddString("CODE", code);
+                    pc.AddLong("VAL", 1);
+                    db.ExecuteNonQuery(query, pc);
+                    nRetVal = 1;
+                }
+                if (!transactionOpen) db.CommitTransaction();
+                return nRetVal;
             }
-            else
+            catch
             {
-                // No try block in this method: a failure leaves a self-opened transaction
-                // uncommitted and the exception reaches the caller.
-                query = "INSERT INTO SequenceCode (Code, CurrentValue) VALUES (@CODE, @VAL)";
-                pc = new ParameterCollection(db);
-                pc.AddString("CODE", code);
-                pc.AddLong("VAL", 1);
-                db.ExecuteNonQuery(query, pc);
-                nRetVal = 1;
+                if (!transactionOpen) db.RollbackTransaction();
+                throw;
             }
-            if (!transactionOpen) db.CommitTransaction();
-            return nRetVal;
         }
 
         /// <summary> Get object's name valid fot NOW in the specific idLanguage </summary>
@@ -267,7 +273,7 @@ namespace cz.belletix.workflow.workflowbase
             {
                 try // pokus o rollback transakce
                 {
-                    db.RollbackTransaction();
+                    if (!transactionOpen) db.RollbackTransaction();
                 }
                 catch
                 {

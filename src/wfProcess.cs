@@ -392,9 +392,9 @@ namespace cz.belletix.workflow.workflowbase
             {
                 try
                 {
-                    // The rollback runs whether or not this method opened the transaction. Its own
-                    // failure is swallowed so the original exception is the one kept.
-                    DB.RollbackTransaction();
+                    // Only a transaction opened here is rolled back here; a caller's is left to the
+                    // caller. A failed rollback is swallowed so the original exception is kept.
+                    if (!bIsTransactionOpened) DB.RollbackTransaction();
                 }
                 catch { }
 
@@ -726,8 +726,8 @@ namespace cz.belletix.workflow.workflowbase
         public static Int64 AddStepToProcess(DBLib DB, Int64 idProcess, string codeStepTemplate, RuleDescription[] instanceRules, Int64 idUser)
         {
             // The same transaction rule as Save applies. The caller's transaction is joined and
-            // not committed here. No rollback is done on failure, so the exception leaves that to
-            // the caller.
+            // not committed here. On failure only a transaction opened here is rolled back, and
+            // the exception goes on to the caller.
             bool isTransactionOpened = DB.IsTransactionOpen;
 
             string sPrefix;
@@ -735,165 +735,173 @@ namespace cz.belletix.workflow.workflowbase
 
             if (!isTransactionOpened) DB.BeginTransaction();
 
-            string sSql = "SELECT ST.IDSTEPTEMPLATE FROM PROCESS P JOIN STEPTEMPLATE ST ON (P.IDPROCESSTEMPLATE = ST.IDPROCESSTEMPLATE) WHERE " +
-                "P.IDPROCESS = @IDPROCESS AND ST.CODE = @STEPTEMPLATECODE AND @NOW BETWEEN ST.VALIDFROM AND ST.VALIDTO";
-
-            ParameterCollection p = new ParameterCollection(DB);
-            p.AddLong("IDPROCESS", idProcess);
-            p.AddString("STEPTEMPLATECODE", codeStepTemplate);
-            p.AddDateTime("NOW", DateTime.Now);
-
-            DataTable dtResult = new DataTable();
-            DB.FillDataTable(dtResult, sSql, p);
-
-            // Rows[0] throws when the code does not match a template of this process that is valid
-            // now.
-            wfStepTemplate StepTemplate = new wfStepTemplate(DB, Convert.ToInt64(dtResult.Rows[0]["IDSTEPTEMPLATE"]));
-
-            sSql = "SELECT IDSTEPGROUP FROM STEPGROUP WHERE IDPROCESS = @IDPROCESS AND IDSTEPGROUPTEMPLATE = @IDSTEPGROUPTEMPLATE";
-
-            p = new ParameterCollection(DB);
-            p.AddLong("IDPROCESS", idProcess);
-            p.AddLong("IDSTEPGROUPTEMPLATE", StepTemplate.IdStepGroupTemplate);
-
-            dtResult = new DataTable();
-            DB.FillDataTable(dtResult, sSql, p);
-
-            Int64 idStepGroup = long.MinValue;
-            // One timestamp is used for codes and validity, so the rows created in one call share
-            // the same moment.
-            DateTime dNow = DateTime.Now;
-
-            // The step group is reused if the process already has one for this template. Otherwise
-            // one is created, named from the group template.
-            if (dtResult.Rows.Count == 0)
+            try
             {
-                wfStepGroupTemplate wfsgt = new wfStepGroupTemplate(DB, StepTemplate.IdStepGroupTemplate);
+                string sSql = "SELECT ST.IDSTEPTEMPLATE FROM PROCESS P JOIN STEPTEMPLATE ST ON (P.IDPROCESSTEMPLATE = ST.IDPROCESSTEMPLATE) WHERE " +
+                    "P.IDPROCESS = @IDPROCESS AND ST.CODE = @STEPTEMPLATECODE AND @NOW BETWEEN ST.VALIDFROM AND ST.VALIDTO";
+
+                ParameterCollection p = new ParameterCollection(DB);
+                p.AddLong("IDPROCESS", idProcess);
+                p.AddString("STEPTEMPLATECODE", codeStepTemplate);
+                p.AddDateTime("NOW", DateTime.Now);
+
+                DataTable dtResult = new DataTable();
+                DB.FillDataTable(dtResult, sSql, p);
+
+                // Rows[0] throws when the code does not match a template of this process that is valid
+                // now.
+                wfStepTemplate StepTemplate = new wfStepTemplate(DB, Convert.ToInt64(dtResult.Rows[0]["IDSTEPTEMPLATE"]));
+
+                sSql = "SELECT IDSTEPGROUP FROM STEPGROUP WHERE IDPROCESS = @IDPROCESS AND IDSTEPGROUPTEMPLATE = @IDSTEPGROUPTEMPLATE";
+
+                p = new ParameterCollection(DB);
+                p.AddLong("IDPROCESS", idProcess);
+                p.AddLong("IDSTEPGROUPTEMPLATE", StepTemplate.IdStepGroupTemplate);
+
+                dtResult = new DataTable();
+                DB.FillDataTable(dtResult, sSql, p);
+
+                Int64 idStepGroup = long.MinValue;
+                // One timestamp is used for codes and validity, so the rows created in one call share
+                // the same moment.
+                DateTime dNow = DateTime.Now;
+
+                // The step group is reused if the process already has one for this template. Otherwise
+                // one is created, named from the group template.
+                if (dtResult.Rows.Count == 0)
+                {
+                    wfStepGroupTemplate wfsgt = new wfStepGroupTemplate(DB, StepTemplate.IdStepGroupTemplate);
+
+                    //---------------------------------------------
+                    //---------GENERATE SPGROUP CODE START ----------
+                    sPrefix = "SG/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
+                    idSequence = GetSequenceNextVal(DB, sPrefix);
+                    //--------GENERATE SPGROUP CODE END -----------
+                    //----------------------------------------------
+
+                    wfStepGroup wfsg = new wfStepGroup(DB);
+                    wfsg.IdStepGroupTemplate = StepTemplate.IdStepGroupTemplate;
+                    wfsg.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
+                    wfsg.Name = wfsgt.Name;
+                    wfsg.IdProcess = idProcess;
+                    if (wfsg.Save(idUser) < 0) throw wfsg.LastError;
+
+                    idStepGroup = wfsg.ID;
+                }
+                else
+                    idStepGroup = Convert.ToInt64(dtResult.Rows[0]["IDSTEPGROUP"]);
 
                 //---------------------------------------------
-                //---------GENERATE SPGROUP CODE START ----------
-                sPrefix = "SG/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
+                //---------GENERATE SP CODE START ----------
+                sPrefix = "S/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
                 idSequence = GetSequenceNextVal(DB, sPrefix);
-                //--------GENERATE SPGROUP CODE END -----------
+                //--------GENERATE SP CODE END -----------
                 //----------------------------------------------
 
-                wfStepGroup wfsg = new wfStepGroup(DB);
-                wfsg.IdStepGroupTemplate = StepTemplate.IdStepGroupTemplate;
-                wfsg.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
-                wfsg.Name = wfsgt.Name;
-                wfsg.IdProcess = idProcess;
-                if (wfsg.Save(idUser) < 0) throw wfsg.LastError;
+                wfStep wfs = new wfStep(DB);
+                wfs.IdStepTemplate = StepTemplate.ID;
+                wfs.IdProcess = idProcess;
+                wfs.IdStepGroup = idStepGroup;
+                wfs.Name = StepTemplate.Name;
+                wfs.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
+                wfs.StateCode = "INSERT";
+                if (wfs.Save(idUser) < 0) throw wfs.LastError;
 
-                idStepGroup = wfsg.ID;
+                // Only the intervals and rules of this one template are copied, with the same fields
+                // as in CreateProcess.
+                sSql = "SELECT IDSTEPINTERVALTEMPLATE, IDACTTYPE, CODEINTERVALTYPE, DAYS FROM STEPINTERVALTEMPLATE WHERE IDSTEPTEMPLATE = @IDSTEPTEMPLATE " +
+                    "AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+
+                p = new ParameterCollection(DB);
+                p.AddLong("IDSTEPTEMPLATE", wfs.IdStepTemplate);
+                p.AddDateTime("NOW", DateTime.Now);
+
+                dtResult = new DataTable();
+                DB.FillDataTable(dtResult, sSql, p);
+
+                foreach (DataRow rS in dtResult.Rows)
+                {
+                    wfStepInterval wfsi = new wfStepInterval(DB);
+                    wfsi.IdStep = wfs.ID;
+                    wfsi.IdStepIntervalTemplate = Convert.ToInt64(rS["IDSTEPINTERVALTEMPLATE"]);
+                    wfsi.CodeIntervalType = rS["CODEINTERVALTYPE"].ToString();
+                    wfsi.Days = Convert.ToInt16(rS["DAYS"]);
+                    wfsi.Manually = false;
+                    wfsi.IdActType = Convert.ToInt64(rS["IDACTTYPE"]);
+                    wfsi.ValidFrom = dNow;
+                    wfsi.ValidTo = wfConst.MaxDate;
+                    if (wfsi.Save(idUser) < 0) throw wfsi.LastError;
+                }
+                //---------------Create stepsintervals - END --
+
+                //----------------Create Steprules ------------
+                sSql = "SELECT IDSTEPRULETEMPLATE, ID0, RULEDESC FROM STEPRULETEMPLATE WHERE ID0 = @IDSTEPTEMPLATE AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+
+                //---------------------------------------------
+                //---------GENERATE SPRULE CODE START ----------
+                sPrefix = "SR/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
+                //--------GENERATE SPRULE CODE END -----------
+                //----------------------------------------------
+
+                p = new ParameterCollection(DB);
+                p.AddLong("IDSTEPTEMPLATE", wfs.IdStepTemplate);
+                p.AddDateTime("NOW", DateTime.Now);
+
+                dtResult = new DataTable();
+                DB.FillDataTable(dtResult, sSql, p);
+
+                foreach (DataRow rSr in dtResult.Rows)
+                {
+                    wfStepRule wfsr = new wfStepRule(DB);
+                    idSequence = GetSequenceNextVal(DB, sPrefix);
+                    wfsr.IdStepRuleTemplate = Convert.ToInt64(rSr["IDSTEPRULETEMPLATE"]);
+                    // Id0 points straight at the new step, so no template mapping is needed here.
+                    wfsr.Id0 = wfs.ID;
+                    wfsr.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
+                    string instanceRule = wfUtils.LocateRule(instanceRules, wfsr.IdStepRuleTemplate);
+                    if (instanceRule != string.Empty) wfsr.RuleDesc = instanceRule; else wfsr.RuleDesc = rSr["RULEDESC"].ToString();
+                    wfsr.ManuallyEdited = false;
+                    wfsr.ValidFrom = dNow;
+                    wfsr.ValidTo = wfConst.MaxDate;
+                    if (wfsr.Save(idUser) < 0) throw wfsr.LastError;
+                }
+                //---------------Create Steprules - END --
+
+                //---------------Create stepsequences------ 
+
+                //Find the last step following the active step
+                wfStep currStep = null;
+                wfProcess currProcess = new wfProcess(DB, idProcess);
+
+                // The walk starts from the active step and follows next steps until none is left. The
+                // new step is then linked after the last one found. With no further steps, it goes
+                // right after the active step.
+                Int64 idActual = GetActiveStepId(idProcess, DB);
+                Int64 iCurr = idActual;
+                while ((iCurr = wfStep.GetNextStepId(DB, iCurr, true)) != long.MinValue)
+                {
+                    currStep = new wfStep(DB, iCurr);
+                    idActual = iCurr;
+                }
+
+                wfStepSequence wfss = new wfStepSequence(DB);
+                wfss.IdStepBefore = idActual;
+                wfss.IdStepAfter = wfs.ID;
+                wfss.ValidFrom = dNow;
+                wfss.ValidTo = wfConst.MaxDate;
+                // Only one sequence is added, so the new step becomes the new end of the chain.
+                if (wfss.Save(idUser) < 0) throw wfss.LastError;
+                //---------------Create stepsequences - END 
+
+                if (!isTransactionOpened) DB.CommitTransaction();
+
+                return wfs.ID;
             }
-            else
-                idStepGroup = Convert.ToInt64(dtResult.Rows[0]["IDSTEPGROUP"]);
-
-            //---------------------------------------------
-            //---------GENERATE SP CODE START ----------
-            sPrefix = "S/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
-            idSequence = GetSequenceNextVal(DB, sPrefix);
-            //--------GENERATE SP CODE END -----------
-            //----------------------------------------------
-
-            wfStep wfs = new wfStep(DB);
-            wfs.IdStepTemplate = StepTemplate.ID;
-            wfs.IdProcess = idProcess;
-            wfs.IdStepGroup = idStepGroup;
-            wfs.Name = StepTemplate.Name;
-            wfs.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
-            wfs.StateCode = "INSERT";
-            if (wfs.Save(idUser) < 0) throw wfs.LastError;
-
-            // Only the intervals and rules of this one template are copied, with the same fields
-            // as in CreateProcess.
-            sSql = "SELECT IDSTEPINTERVALTEMPLATE, IDACTTYPE, CODEINTERVALTYPE, DAYS FROM STEPINTERVALTEMPLATE WHERE IDSTEPTEMPLATE = @IDSTEPTEMPLATE " +
-                "AND @NOW BETWEEN VALIDFROM AND VALIDTO";
-
-            p = new ParameterCollection(DB);
-            p.AddLong("IDSTEPTEMPLATE", wfs.IdStepTemplate);
-            p.AddDateTime("NOW", DateTime.Now);
-
-            dtResult = new DataTable();
-            DB.FillDataTable(dtResult, sSql, p);
-
-            foreach (DataRow rS in dtResult.Rows)
+            catch
             {
-                wfStepInterval wfsi = new wfStepInterval(DB);
-                wfsi.IdStep = wfs.ID;
-                wfsi.IdStepIntervalTemplate = Convert.ToInt64(rS["IDSTEPINTERVALTEMPLATE"]);
-                wfsi.CodeIntervalType = rS["CODEINTERVALTYPE"].ToString();
-                wfsi.Days = Convert.ToInt16(rS["DAYS"]);
-                wfsi.Manually = false;
-                wfsi.IdActType = Convert.ToInt64(rS["IDACTTYPE"]);
-                wfsi.ValidFrom = dNow;
-                wfsi.ValidTo = wfConst.MaxDate;
-                if (wfsi.Save(idUser) < 0) throw wfsi.LastError;
+                if (!isTransactionOpened) DB.RollbackTransaction();
+                throw;
             }
-            //---------------Create stepsintervals - END --
-
-            //----------------Create Steprules ------------
-            sSql = "SELECT IDSTEPRULETEMPLATE, ID0, RULEDESC FROM STEPRULETEMPLATE WHERE ID0 = @IDSTEPTEMPLATE AND @NOW BETWEEN VALIDFROM AND VALIDTO";
-
-            //---------------------------------------------
-            //---------GENERATE SPRULE CODE START ----------
-            sPrefix = "SR/" + dNow.Year.ToString() + "/" + dNow.Month.ToString().PadLeft(2, ' ') + "/";
-            //--------GENERATE SPRULE CODE END -----------
-            //----------------------------------------------
-
-            p = new ParameterCollection(DB);
-            p.AddLong("IDSTEPTEMPLATE", wfs.IdStepTemplate);
-            p.AddDateTime("NOW", DateTime.Now);
-
-            dtResult = new DataTable();
-            DB.FillDataTable(dtResult, sSql, p);
-
-            foreach (DataRow rSr in dtResult.Rows)
-            {
-                wfStepRule wfsr = new wfStepRule(DB);
-                idSequence = GetSequenceNextVal(DB, sPrefix);
-                wfsr.IdStepRuleTemplate = Convert.ToInt64(rSr["IDSTEPRULETEMPLATE"]);
-                // Id0 points straight at the new step, so no template mapping is needed here.
-                wfsr.Id0 = wfs.ID;
-                wfsr.Code = sPrefix + idSequence.ToString().PadLeft(6, ' ');
-                string instanceRule = wfUtils.LocateRule(instanceRules, wfsr.IdStepRuleTemplate);
-                if (instanceRule != string.Empty) wfsr.RuleDesc = instanceRule; else wfsr.RuleDesc = rSr["RULEDESC"].ToString();
-                wfsr.ManuallyEdited = false;
-                wfsr.ValidFrom = dNow;
-                wfsr.ValidTo = wfConst.MaxDate;
-                if (wfsr.Save(idUser) < 0) throw wfsr.LastError;
-            }
-            //---------------Create Steprules - END --
-
-            //---------------Create stepsequences------ 
-
-            //Find the last step following the active step
-            wfStep currStep = null;
-            wfProcess currProcess = new wfProcess(DB, idProcess);
-
-            // The walk starts from the active step and follows next steps until none is left. The
-            // new step is then linked after the last one found. With no further steps, it goes
-            // right after the active step.
-            Int64 idActual = GetActiveStepId(idProcess, DB);
-            Int64 iCurr = idActual;
-            while ((iCurr = wfStep.GetNextStepId(DB, iCurr, true)) != long.MinValue)
-            {
-                currStep = new wfStep(DB, iCurr);
-                idActual = iCurr;
-            }
-
-            wfStepSequence wfss = new wfStepSequence(DB);
-            wfss.IdStepBefore = idActual;
-            wfss.IdStepAfter = wfs.ID;
-            wfss.ValidFrom = dNow;
-            wfss.ValidTo = wfConst.MaxDate;
-            // Only one sequence is added, so the new step becomes the new end of the chain.
-            if (wfss.Save(idUser) < 0) throw wfss.LastError;
-            //---------------Create stepsequences - END 
-
-            if (!isTransactionOpened) DB.CommitTransaction();
-
-            return wfs.ID;
         }
 
         /// <summary>
@@ -909,56 +917,64 @@ namespace cz.belletix.workflow.workflowbase
             bool isTransactionOpened = DB.IsTransactionOpen;
             if (!isTransactionOpened) DB.BeginTransaction();
 
-            // Only a step still in INSERT state can be removed. Rows[0] throws when no such step
-            // exists for the template code.
-            string sSql = "SELECT S.IDSTEP FROM PROCESS P JOIN STEPTEMPLATE ST ON (P.IDPROCESSTEMPLATE = ST.IDPROCESSTEMPLATE) " +
-                "JOIN STEP S ON (P.IDPROCESS = S.IDPROCESS AND ST.IDSTEPTEMPLATE = S.IDSTEPTEMPLATE) WHERE P.IDPROCESS = @IDPROCESS AND ST.CODE = @STEPTEMPLATECODE " +
-                "AND @NOW BETWEEN ST.VALIDFROM AND ST.VALIDTO AND GetObjectStateCode(S.IDSTEP, @NOW) = @STATECODE";
-
-            ParameterCollection p = new ParameterCollection(DB);
-            p.AddLong("IDPROCESS", idProcess);
-            p.AddString("STEPTEMPLATECODE", codeStepTemplate);
-            p.AddString("STATECODE", "INSERT");
-            p.AddDateTime("NOW", DateTime.Now);
-
-            DataTable dtResult = new DataTable();
-            DB.FillDataTable(dtResult, sSql, p);
-
-            //create step for temporary manipulation...
-            wfStep wfs = new wfStep(DB, Convert.ToInt64(dtResult.Rows[0]["IDSTEP"]));
-
-            Int64 idBefore, idAfter;
-            // Both neighbours must be read before the step's sequences are closed below, because
-            // after that they can no longer be found.
-            idBefore = wfs.GetPreviousStepId(true);
-            idAfter = wfs.GetNextStepId(true);
-
-            wfs.SetObjectState("CANCELED", idUser);
-
-            #region CANCEL STEP SEQUENCES
-            sSql = "UPDATE STEPSEQUENCE SET VALIDTO = @NOW WHERE (IDSTEPBEFORE = @ID OR IDSTEPAFTER = @ID) " +
-                             "AND @NOW BETWEEN VALIDFROM AND VALIDTO";
-
-            p = new ParameterCollection(DB);
-            p.AddLong("ID", wfs.ID);
-            // VALIDTO is set one second in the past, so the closed sequences already fail the
-            // "@NOW BETWEEN" checks made right after.
-            p.AddDateTime("NOW", DateTime.Now.AddSeconds(-1));
-            DB.ExecuteNonQuery(sSql, p);
-            #endregion
-
-            //Create new if there are one before and one after step -before and after the about to be removed! This step is about to be removed...
-            if (idBefore > 0 && idAfter > 0)
+            try
             {
-                wfStepSequence wfss = new wfStepSequence(DB);
-                wfss.IdStepBefore = idBefore;
-                wfss.IdStepAfter = idAfter;
-                wfss.ValidFrom = DateTime.Now;
-                wfss.ValidTo = wfConst.MaxDate;
-                if (wfss.Save(idUser) < 0) throw wfss.LastError;
-            }
+                // Only a step still in INSERT state can be removed. Rows[0] throws when no such step
+                // exists for the template code.
+                string sSql = "SELECT S.IDSTEP FROM PROCESS P JOIN STEPTEMPLATE ST ON (P.IDPROCESSTEMPLATE = ST.IDPROCESSTEMPLATE) " +
+                    "JOIN STEP S ON (P.IDPROCESS = S.IDPROCESS AND ST.IDSTEPTEMPLATE = S.IDSTEPTEMPLATE) WHERE P.IDPROCESS = @IDPROCESS AND ST.CODE = @STEPTEMPLATECODE " +
+                    "AND @NOW BETWEEN ST.VALIDFROM AND ST.VALIDTO AND GetObjectStateCode(S.IDSTEP, @NOW) = @STATECODE";
 
-            if (!isTransactionOpened) DB.CommitTransaction();
+                ParameterCollection p = new ParameterCollection(DB);
+                p.AddLong("IDPROCESS", idProcess);
+                p.AddString("STEPTEMPLATECODE", codeStepTemplate);
+                p.AddString("STATECODE", "INSERT");
+                p.AddDateTime("NOW", DateTime.Now);
+
+                DataTable dtResult = new DataTable();
+                DB.FillDataTable(dtResult, sSql, p);
+
+                //create step for temporary manipulation...
+                wfStep wfs = new wfStep(DB, Convert.ToInt64(dtResult.Rows[0]["IDSTEP"]));
+
+                Int64 idBefore, idAfter;
+                // Both neighbours must be read before the step's sequences are closed below, because
+                // after that they can no longer be found.
+                idBefore = wfs.GetPreviousStepId(true);
+                idAfter = wfs.GetNextStepId(true);
+
+                wfs.SetObjectState("CANCELED", idUser);
+
+                #region CANCEL STEP SEQUENCES
+                sSql = "UPDATE STEPSEQUENCE SET VALIDTO = @NOW WHERE (IDSTEPBEFORE = @ID OR IDSTEPAFTER = @ID) " +
+                                 "AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+
+                p = new ParameterCollection(DB);
+                p.AddLong("ID", wfs.ID);
+                // VALIDTO is set one second in the past, so the closed sequences already fail the
+                // "@NOW BETWEEN" checks made right after.
+                p.AddDateTime("NOW", DateTime.Now.AddSeconds(-1));
+                DB.ExecuteNonQuery(sSql, p);
+                #endregion
+
+                //Create new if there are one before and one after step -before and after the about to be removed! This step is about to be removed...
+                if (idBefore > 0 && idAfter > 0)
+                {
+                    wfStepSequence wfss = new wfStepSequence(DB);
+                    wfss.IdStepBefore = idBefore;
+                    wfss.IdStepAfter = idAfter;
+                    wfss.ValidFrom = DateTime.Now;
+                    wfss.ValidTo = wfConst.MaxDate;
+                    if (wfss.Save(idUser) < 0) throw wfss.LastError;
+                }
+
+                if (!isTransactionOpened) DB.CommitTransaction();
+            }
+            catch
+            {
+                if (!isTransactionOpened) DB.RollbackTransaction();
+                throw;
+            }
         }
 
         /// <summary>

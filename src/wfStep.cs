@@ -206,9 +206,9 @@ namespace cz.belletix.workflow.workflowbase
           }
 		  catch(Exception ex)
 		  {
-            // On failure the transaction is rolled back even if the caller opened it. The error is
-            // then returned, not thrown: a jmsException's RetId, otherwise -1001.
-            try { DB.RollbackTransaction(); } 
+            // On failure only a transaction opened here is rolled back. The error is then
+            // returned, not thrown: a jmsException's RetId, otherwise -1001.
+            try { if (!IsInTransaction) DB.RollbackTransaction(); } 
 			catch { }
             mLastError = ex;
             return (ex is jmsException) ? ((jmsException)ex).RetId : -1001;
@@ -292,47 +292,63 @@ namespace cz.belletix.workflow.workflowbase
 			bool IsInTransaction = DB.IsTransactionOpen;
 			if (!IsInTransaction) DB.BeginTransaction();
 
-			// 1] get true/false user belongs to owner
-			string SQL = @"SELECT IDSTEPOWNER FROM STEPOWNER WHERE IDSTEP = @IDSTEP AND IDUSER = @IDUSER AND @NOW BETWEEN VALIDFROM AND VALIDTO";
-			ParameterCollection P = new ParameterCollection(DB);
-			P.AddLong("IDSTEP", base.ID);
-			P.AddLong("IDUSER", idUserOwner);
-			P.AddDateTime("NOW", DateTime.Now);
-
-			DataTable dt = new DataTable();
-			DB.FillDataTable(dt, SQL, P);
-			if(dt.Rows.Count > 0)
+			try
 			{
+				// 1] get true/false user belongs to owner
+				string SQL = @"SELECT IDSTEPOWNER FROM STEPOWNER WHERE IDSTEP = @IDSTEP AND IDUSER = @IDUSER AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+				ParameterCollection P = new ParameterCollection(DB);
+				P.AddLong("IDSTEP", base.ID);
+				P.AddLong("IDUSER", idUserOwner);
+				P.AddDateTime("NOW", DateTime.Now);
+
+				DataTable dt = new DataTable();
+				DB.FillDataTable(dt, SQL, P);
+				if(dt.Rows.Count > 0)
+				{
+					if (!IsInTransaction) DB.CommitTransaction();
+					return Convert.ToInt64(dt.Rows[0]["IDSTEPOWNER"]);
+				}
+				long ID = 0;
+				P = new ParameterCollection(DB);
+				P.AddLong("IDSTEP", base.ID);
+				P.AddLong("IDUSER", idUserOwner);
+				P.AddDateTime("VALIDFROM", DateTime.Now);
+				P.AddDateTime("VALIDTO", wfConst.MaxDate);
+				ID = DB.InsertOrUpdateRecord("StepOwner", "stepowner", "IdStepOwner", ID, P);
 				if (!IsInTransaction) DB.CommitTransaction();
-				return Convert.ToInt64(dt.Rows[0]["IDSTEPOWNER"]);
+				return ID;
 			}
-			long ID = 0;
-			P = new ParameterCollection(DB);
-			P.AddLong("IDSTEP", base.ID);
-			P.AddLong("IDUSER", idUserOwner);
-			P.AddDateTime("VALIDFROM", DateTime.Now);
-			P.AddDateTime("VALIDTO", wfConst.MaxDate);
-			ID = DB.InsertOrUpdateRecord("StepOwner", "stepowner", "IdStepOwner", ID, P);
-			if (!IsInTransaction) DB.CommitTransaction();
-			return ID;
+			catch
+			{
+				if (!IsInTransaction) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public long SetStepOwner(long idUserOwner, long idUser)
 		{
 			bool IsInTransaction = DB.IsTransactionOpen;
 			if (!IsInTransaction) DB.BeginTransaction();
-			// 1] end datum platnosti userů, co nejsou onwerama
-			string SQL = @"UPDATE STEPOWNER SET VALIDTO = @VALIDTO WHERE IDSTEP = @IDSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO AND IDUSER <> @IDUSER";
-			ParameterCollection P = new ParameterCollection(DB);
-			P.AddLong("IDSTEP", base.ID);
-			P.AddLong("IDUSER", idUserOwner);
-			P.AddDateTime("VALIDTO", DateTime.Now.AddSeconds(-1));
-			P.AddDateTime("NOW", DateTime.Now);
-			DB.ExecuteNonQuery(SQL, P);
+			try
+			{
+				// 1] end datum platnosti userů, co nejsou onwerama
+				string SQL = @"UPDATE STEPOWNER SET VALIDTO = @VALIDTO WHERE IDSTEP = @IDSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO AND IDUSER <> @IDUSER";
+				ParameterCollection P = new ParameterCollection(DB);
+				P.AddLong("IDSTEP", base.ID);
+				P.AddLong("IDUSER", idUserOwner);
+				P.AddDateTime("VALIDTO", DateTime.Now.AddSeconds(-1));
+				P.AddDateTime("NOW", DateTime.Now);
+				DB.ExecuteNonQuery(SQL, P);
 
-			long ID = AddStepOwner(idUserOwner, idUser);
-			if (!IsInTransaction) DB.CommitTransaction();
-			return ID;
+				long ID = AddStepOwner(idUserOwner, idUser);
+				if (!IsInTransaction) DB.CommitTransaction();
+				return ID;
+			}
+			catch
+			{
+				if (!IsInTransaction) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public DataTable getStepOwners()

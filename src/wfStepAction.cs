@@ -192,9 +192,9 @@ namespace cz.belletix.workflow.workflowbase
       }
       catch (Exception ex)
       {
-        // Rollback runs even when the transaction belongs to the caller; a failed rollback is
-        // swallowed so the original error is returned.
-        try { DB.RollbackTransaction(); }
+        // Only a transaction opened here is rolled back; a failed rollback is swallowed so the
+        // original error is returned.
+        try { if (!xIsTransOpen) DB.RollbackTransaction(); }
         catch { }
         mLastError = ex;
         return ex is jmsException ? ((jmsException)ex).RetId : -1001;

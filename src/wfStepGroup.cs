@@ -172,9 +172,9 @@ namespace cz.belletix.workflow.workflowbase
       }
       catch (Exception ex)
       {
-        // Any failure rolls back, even a transaction the caller opened; rollback errors are
-        // ignored.
-        try { DB.RollbackTransaction(); }
+        // Any failure rolls back a transaction opened here, not the caller's; rollback errors
+        // are ignored.
+        try { if (!xIsTransOpen) DB.RollbackTransaction(); }
         catch { }
         mLastError = ex;
         return ex is jmsException ? ((jmsException)ex).RetId : -1001;

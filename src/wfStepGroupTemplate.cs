@@ -153,7 +153,7 @@ namespace cz.belletix.workflow.workflowbase
       catch (Exception ex)
       {
         // Rollback errors are swallowed so the first failure is what the caller sees.
-        try { DB.RollbackTransaction(); }
+        try { if (!xIsTransOpen) DB.RollbackTransaction(); }
         catch { }
         mLastError = ex;
         return ex is jmsException ? ((jmsException)ex).RetId : -1001;

@@ -207,8 +207,8 @@ namespace cz.belletix.workflow.workflowbase
       }
       catch (Exception ex)
       {
-        // Rollback runs even on a caller's transaction, and its own errors are ignored.
-        try { DB.RollbackTransaction(); }
+        // Only a transaction opened here is rolled back, and rollback errors are ignored.
+        try { if (!xIsTransOpen) DB.RollbackTransaction(); }
         catch { }
         mLastError = ex;
         return ex is jmsException ? ((jmsException)ex).RetId : -1001;

@@ -194,9 +194,9 @@ namespace cz.belletix.workflow.workflowbase
       }
       catch (Exception ex)
       {
-        // Rolls back even a transaction the caller opened; rollback errors are swallowed so the
-        // first error is kept.
-        try { DB.RollbackTransaction(); }
+        // Rolls back only a transaction opened here; rollback errors are swallowed so the first
+        // error is kept.
+        try { if (!xIsTransOpen) DB.RollbackTransaction(); }
         catch { }
         mLastError = ex;
         return ex is jmsException ? ((jmsException)ex).RetId : -1001;

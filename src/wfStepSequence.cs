@@ -179,9 +179,9 @@ SELECT IDSTEPBEFORE,
       {
         try
         {
-          // Rollback runs even when the caller owns the transaction; its own failure is swallowed
-          // so the first error is the one kept.
-          base.DB.RollbackTransaction();
+          // Only a transaction opened here is rolled back; a failed rollback is swallowed so the
+          // first error is the one kept.
+          if (!wasOpenTrans) base.DB.RollbackTransaction();
         }
         catch
         { }

@@ -220,7 +220,7 @@ SELECT IDSTEPTEMPLATE,
       { 
         try
         {
-          base.DB.RollbackTransaction();
+          if (!wasOpenTrans) base.DB.RollbackTransaction();
         }
         catch
         { }

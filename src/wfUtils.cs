@@ -312,12 +312,20 @@ namespace cz.belletix.workflow.workflowbase
 			bool tranOpen = DB.IsTransactionOpen;
 			if(!tranOpen) DB.BeginTransaction();
 
-			for(int i = 0; i < CodeStepTemplate.Length; i++)
+			try
 			{
-				wfProcess.AddStepToProcess(DB,idProcess,CodeStepTemplate[i],ruleDescriptions,idUser);
-			}
+				for(int i = 0; i < CodeStepTemplate.Length; i++)
+				{
+					wfProcess.AddStepToProcess(DB,idProcess,CodeStepTemplate[i],ruleDescriptions,idUser);
+				}
 
-			if(!tranOpen) DB.CommitTransaction();
+				if(!tranOpen) DB.CommitTransaction();
+			}
+			catch
+			{
+				if(!tranOpen) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public static void RemoveStep(DBLib DB, long idProcess, string[] CodeStepTemplate, long idUser)
@@ -325,12 +333,20 @@ namespace cz.belletix.workflow.workflowbase
 			bool tranOpen = DB.IsTransactionOpen;
 			if(!tranOpen) DB.BeginTransaction();
 
-			for(int i = 0; i < CodeStepTemplate.Length; i++)
-			{				
-				wfProcess.RemoveStep(DB,idProcess,CodeStepTemplate[i],idUser);
-			}
+			try
+			{
+				for(int i = 0; i < CodeStepTemplate.Length; i++)
+				{				
+					wfProcess.RemoveStep(DB,idProcess,CodeStepTemplate[i],idUser);
+				}
 
-			if(!tranOpen) DB.CommitTransaction();
+				if(!tranOpen) DB.CommitTransaction();
+			}
+			catch
+			{
+				if(!tranOpen) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public static long CreateProcess(DBLib DB, string codeProcessTemplate, RuleDescription[] ruleInstances, long idUser)
@@ -338,27 +354,35 @@ namespace cz.belletix.workflow.workflowbase
 			bool tranOpen = DB.IsTransactionOpen;
 			if(!tranOpen) DB.BeginTransaction();
 
-			string sqlCmd = "SELECT IDPROCESSTEMPLATE FROM PROCESSTEMPLATE WHERE CODE = @CODE AND @NOW BETWEEN VALIDFROM AND VALIDTO";
-			ParameterCollection prms = new ParameterCollection(DB);
-			prms.AddString("CODE",codeProcessTemplate);
-			prms.AddDateTime("NOW",DateTime.Now);
-			DataTable tempProcess = new DataTable();
-			DB.FillDataTable(tempProcess,sqlCmd,prms);
+			try
+			{
+				string sqlCmd = "SELECT IDPROCESSTEMPLATE FROM PROCESSTEMPLATE WHERE CODE = @CODE AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+				ParameterCollection prms = new ParameterCollection(DB);
+				prms.AddString("CODE",codeProcessTemplate);
+				prms.AddDateTime("NOW",DateTime.Now);
+				DataTable tempProcess = new DataTable();
+				DB.FillDataTable(tempProcess,sqlCmd,prms);
 
-			wfProcess process = new wfProcess(DB);
-			// Precondition: a process template with this code is valid now. If none is, Rows[0]
-			// throws.
-			process.IdProcessTemplate = Convert.ToInt64(tempProcess.Rows[0]["IDPROCESSTEMPLATE"]);
-			process.instanceRules = ruleInstances;
-			process.IdAuthor = idUser;
-			process.StateCode = "INSERT";
-			// A negative Save result is turned into the stored error and thrown, and the commit
-			// below is skipped.
-			if(process.Save(idUser) < 0) throw process.LastError;
+				wfProcess process = new wfProcess(DB);
+				// Precondition: a process template with this code is valid now. If none is, Rows[0]
+				// throws.
+				process.IdProcessTemplate = Convert.ToInt64(tempProcess.Rows[0]["IDPROCESSTEMPLATE"]);
+				process.instanceRules = ruleInstances;
+				process.IdAuthor = idUser;
+				process.StateCode = "INSERT";
+				// A negative Save result is turned into the stored error and thrown, so the commit
+				// below is skipped and a transaction opened here is rolled back.
+				if(process.Save(idUser) < 0) throw process.LastError;
 
-			if(!tranOpen) DB.CommitTransaction();
+				if(!tranOpen) DB.CommitTransaction();
 			
-			return process.ID;
+				return process.ID;
+			}
+			catch
+			{
+				if(!tranOpen) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public static DataSet GetProcesTemplateRules(DBLib DB, string codeProcessTemplate)
@@ -433,62 +457,70 @@ namespace cz.belletix.workflow.workflowbase
 			if(!tranIsOpen)
 				DB.BeginTransaction();
 
-			// first we need to find the step, which should be acted
-			string sqlCmd = 
-				"SELECT S.IDSTEP " +
-				"FROM STEP S " +
-				"JOIN STEPTEMPLATE ST ON (S.IDSTEPTEMPLATE = ST.IDSTEPTEMPLATE) " +
-				"WHERE S.IDPROCESS = @IDPROCESS " +
-				"AND ST.CODE = @CODE " +
-				"AND GetObjectStateCode(S.IDSTEP, @NOW) = @STATECODE";
-
-			ParameterCollection prms = new ParameterCollection(DB);
-			prms.AddLong("IDPROCESS",idProcess);
-			prms.AddString("CODE",codeStepTemplate);
-			prms.AddString("STATECODE","INPROCESS");
-			prms.AddDateTime("NOW",DateTime.Now);
-			DataTable tempStep = new DataTable();
-			DB.FillDataTable(tempStep,sqlCmd,prms);
-
-			// Precondition: exactly one step of this template must be INPROCESS for the process.
-			// With no such step, Rows[0] throws while the transaction opened above is still open.
-			wfStep step = new wfStep(DB,Convert.ToInt64(tempStep.Rows[0]["IDSTEP"]));
-			StepActionResult retVal;
-			switch(codeActType)
+			try
 			{
-				case "OPEN":
-					// actionAttributes must hold these keys with the cast types. A missing key
-					// gives null, which is passed on to the step methods.
-					retVal = step.OpenStep(idUser,(long[])actionAttributes[wfActionAttributeType.IdStepOwners],ignoreRights);
-					break;
-				case "CLOSE":
-					// CLOSE and BACK always make the acting user the step owner first. NEXT does
-					// so only when setOwner is true.
-					step.SetStepOwner(idUser,idUser);
-					retVal = step.CloseStep(idUser,ignoreRights);
-					break;
-				case "NEXT":
-					if(setOwner) step.SetStepOwner(idUser,idUser);
-					retVal = step.MoveOnNextStep(idUser,(long[])actionAttributes[wfActionAttributeType.IdStepOwners],ignoreRights);
-					break;
-				case "BACK":
-					step.SetStepOwner(idUser,idUser);
-					retVal = step.MoveBackOnSteps(
-						idUser,
-						(long[])actionAttributes[wfActionAttributeType.IdStepOwners],
-						(string)actionAttributes[wfActionAttributeType.CodeStepTemplateReturnTo],
-						ignoreRights,
-						(RuleDescription[])actionAttributes[wfActionAttributeType.RuleDescriptions]);
-					break;
-				default:
-					// An unrecognised action code changes nothing, yet the transaction is still
-					// committed.
-					retVal = StepActionResult.UNKNOWN_ACTION;
-					break;
-			}
-			if(!tranIsOpen) DB.CommitTransaction();
+				// first we need to find the step, which should be acted
+				string sqlCmd = 
+					"SELECT S.IDSTEP " +
+					"FROM STEP S " +
+					"JOIN STEPTEMPLATE ST ON (S.IDSTEPTEMPLATE = ST.IDSTEPTEMPLATE) " +
+					"WHERE S.IDPROCESS = @IDPROCESS " +
+					"AND ST.CODE = @CODE " +
+					"AND GetObjectStateCode(S.IDSTEP, @NOW) = @STATECODE";
 
-			return retVal;
+				ParameterCollection prms = new ParameterCollection(DB);
+				prms.AddLong("IDPROCESS",idProcess);
+				prms.AddString("CODE",codeStepTemplate);
+				prms.AddString("STATECODE","INPROCESS");
+				prms.AddDateTime("NOW",DateTime.Now);
+				DataTable tempStep = new DataTable();
+				DB.FillDataTable(tempStep,sqlCmd,prms);
+
+				// Precondition: exactly one step of this template must be INPROCESS for the process.
+				// With no such step, Rows[0] throws and a transaction opened above is rolled back.
+				wfStep step = new wfStep(DB,Convert.ToInt64(tempStep.Rows[0]["IDSTEP"]));
+				StepActionResult retVal;
+				switch(codeActType)
+				{
+					case "OPEN":
+						// actionAttributes must hold these keys with the cast types. A missing key
+						// gives null, which is passed on to the step methods.
+						retVal = step.OpenStep(idUser,(long[])actionAttributes[wfActionAttributeType.IdStepOwners],ignoreRights);
+						break;
+					case "CLOSE":
+						// CLOSE and BACK always make the acting user the step owner first. NEXT does
+						// so only when setOwner is true.
+						step.SetStepOwner(idUser,idUser);
+						retVal = step.CloseStep(idUser,ignoreRights);
+						break;
+					case "NEXT":
+						if(setOwner) step.SetStepOwner(idUser,idUser);
+						retVal = step.MoveOnNextStep(idUser,(long[])actionAttributes[wfActionAttributeType.IdStepOwners],ignoreRights);
+						break;
+					case "BACK":
+						step.SetStepOwner(idUser,idUser);
+						retVal = step.MoveBackOnSteps(
+							idUser,
+							(long[])actionAttributes[wfActionAttributeType.IdStepOwners],
+							(string)actionAttributes[wfActionAttributeType.CodeStepTemplateReturnTo],
+							ignoreRights,
+							(RuleDescription[])actionAttributes[wfActionAttributeType.RuleDescriptions]);
+						break;
+					default:
+						// An unrecognised action code changes nothing, yet the transaction is still
+						// committed.
+						retVal = StepActionResult.UNKNOWN_ACTION;
+						break;
+				}
+				if(!tranIsOpen) DB.CommitTransaction();
+
+				return retVal;
+			}
+			catch
+			{
+				if(!tranIsOpen) DB.RollbackTransaction();
+				throw;
+			}
 		}
 
 		public static string LocateRule(RuleDescription[] rules, long idStepTemplateRule)

@@ -37,8 +37,10 @@ namespace tests
         [Fact]
         public void CreateProcessWithAnUnknownTemplateThrowsAndWritesNothing()
         {
-            long before = Db.Count(Db.Open(), "SELECT COUNT(*) FROM PROCESS", 0);
-            Assert.ThrowsAny<Exception>(() => wfUtils.CreateProcess(Db.Open(), "NO_SUCH_TEMPLATE", new RuleDescription[0], Db.User));
+            var db = Db.Open();
+            long before = Db.Count(db, "SELECT COUNT(*) FROM PROCESS", 0);
+            Assert.ThrowsAny<Exception>(() => wfUtils.CreateProcess(db, "NO_SUCH_TEMPLATE", new RuleDescription[0], Db.User));
+            Assert.False(db.IsTransactionOpen);
             Assert.Equal(before, Db.Count(Db.Open(), "SELECT COUNT(*) FROM PROCESS", 0));
         }
     }

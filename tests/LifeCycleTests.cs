@@ -144,6 +144,8 @@ namespace tests
             Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT", Db.Chain(db, idProcess));
             Assert.Equal(new[] { Db.User, Db.Reviewer }, wfStep.getStepOwners(db, idProcess, "SUBMIT").OrderBy(o => o));
             Assert.Equal("OPEN OPEN", Db.Actions(db, Db.StepId(db, idProcess, "SUBMIT")));
+            Assert.ThrowsAny<Exception>(() => wfUtils.ActStep(db, idProcess, "REVIEW", "NEXT", Owners(Db.Manager), Db.User, false));
+            Assert.False(db.IsTransactionOpen);
         }
 
         [Fact]
