@@ -578,8 +578,8 @@ namespace cz.belletix.workflow.workflowbase
             #endregion
 
             #region Create stepsequences
-            // A template sequence is copied if either end is generated. If the other end has no
-            // step, MapStep gives long.MinValue for it.
+            // The template sequences with either end generated are read. One whose other end has
+            // no step (MapStep gives long.MinValue) is not copied.
             string sGetStepSequenceTemplates = "SELECT IDSTEPTEMPLATEBEFORE, IDSTEPTEMPLATEAFTER FROM STEPTEMPLATESEQUENCE WHERE " +
                 "(IDSTEPTEMPLATEBEFORE IN (SELECT IDSTEPTEMPLATE FROM STEPTEMPLATE WHERE IDPROCESSTEMPLATE = @IDTEMPLATE " +
                     "AND @NOW BETWEEN VALIDFROM AND VALIDTO AND GENERATE = 'Y') " +
@@ -601,6 +601,7 @@ namespace cz.belletix.workflow.workflowbase
                 // above are saved.
                 wfss.IdStepBefore = MapStep(Convert.ToInt64(rSs["IDSTEPTEMPLATEBEFORE"]));
                 wfss.IdStepAfter = MapStep(Convert.ToInt64(rSs["IDSTEPTEMPLATEAFTER"]));
+                if (wfss.IdStepBefore == long.MinValue || wfss.IdStepAfter == long.MinValue) continue;
                 // Sequences are valid from now with no end date. RemoveStep ends them by moving
                 // VALIDTO back.
                 wfss.ValidFrom = DateTime.Now;
@@ -984,12 +985,12 @@ namespace cz.belletix.workflow.workflowbase
         /// <returns></returns>
         public static Int64 GetFirstStepId(DBLib DB, Int64 idProcess)
         {
-            // The first step is the one no sequence points to. This counts sequences of any
-            // validity, and Rows[0] throws when no step qualifies.
+            // The first step is the one no sequence valid now points to. Rows[0] throws when no
+            // step qualifies.
             string sSql = "SELECT AUX.IDSTEP FROM " +
                 "(SELECT IDSTEP FROM STEP WHERE IDPROCESS = @IDPROCESS AND GetObjectStateCode(IDSTEP, @NOW) != 'CANCELED'" +
                 "MINUS SELECT S.IDSTEP FROM STEP S JOIN STEPSEQUENCE SQ ON (S.IDSTEP = SQ.IDSTEPAFTER) " +
-                "WHERE S.IDPROCESS = @IDPROCESS ) AUX ";
+                "WHERE S.IDPROCESS = @IDPROCESS AND @NOW BETWEEN SQ.VALIDFROM AND SQ.VALIDTO ) AUX ";
 
             ParameterCollection p = new ParameterCollection(DB);
             p.AddLong("IDPROCESS", idProcess);
@@ -1011,13 +1012,13 @@ namespace cz.belletix.workflow.workflowbase
             Int64 idFirstStep = GetFirstStepId(mDB, ID);
 
             // The CONNECT BY walk follows only sequences valid now, starting at the first step.
-            // LEV gives the order along the chain.
+            // LEV gives the order along the chain, and the result is sorted by it.
             string sSql = "SELECT S.IDSTEP, S.CODE, ST.IDSTEPTEMPLATE, ST.CODE STEPTEMPLATECODE, SG.IDSTEPGROUP, SG.IDSTEPGROUPTEMPLATE, STG.CODE STEPGROUPTEMPLATECODE, " +
                 "GetObjectName(S.IDSTEP, @CODELANGUAGE, @NOW) STEPNAME, GetObjectName(SG.IDSTEPGROUP, @CODELANGUAGE, @NOW) STEPGROUPNAME, GetObjectStateCode(S.IDSTEP, @NOW) STATECODE, " +
                 "GetObjectStateName(S.IDSTEP, @CODELANGUAGE, @NOW) STATENAME, COALESCE( SO.IDUSER, @DEFAULTOWNER) IDOWNER FROM ( " +
                 "SELECT IDSTEP, 1 LEV FROM STEP WHERE IDSTEP = @IDFIRSTSTEP UNION " +
-                "SELECT IDSTEPAFTER, LEVEL + 1 LEV FROM STEPSEQUENCE WHERE @NOW BETWEEN VALIDFROM AND VALIDTO START WITH IDSTEPBEFORE = @IDFIRSTSTEP " +
-                "CONNECT BY PRIOR IDSTEPAFTER = IDSTEPBEFORE ORDER BY LEV ASC" +
+                "SELECT IDSTEPAFTER, LEVEL + 1 LEV FROM STEPSEQUENCE START WITH IDSTEPBEFORE = @IDFIRSTSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO " +
+                "CONNECT BY PRIOR IDSTEPAFTER = IDSTEPBEFORE AND @NOW BETWEEN VALIDFROM AND VALIDTO" +
                 ") AUX JOIN STEP S ON (AUX.IDSTEP = S.IDSTEP) " +
                 "JOIN STEPTEMPLATE ST ON (S.IDSTEPTEMPLATE = ST.IDSTEPTEMPLATE) " +
                 "JOIN STEPGROUP SG ON (S.IDSTEPGROUP = SG.IDSTEPGROUP) " +
@@ -1033,11 +1034,12 @@ namespace cz.belletix.workflow.workflowbase
 
             if (!includeCanceled)
             {
-                // The filter is appended last, after the final join, so it applies to the whole
-                // joined result.
+                // The filter is appended after the final join, so it applies to the whole joined
+                // result.
                 sSql += " WHERE GetObjectStateCode(S.IDSTEP, @NOW) != @STATECODE";
                 p.AddString("STATECODE", "CANCELED");
             }
+            sSql += " ORDER BY AUX.LEV";
 
             DataTable dtResult = new DataTable();
             DB.FillDataTable(dtResult, sSql, p);

@@ -807,8 +807,8 @@ namespace cz.belletix.workflow.workflowbase
 					P = new ParameterCollection(DB);
 					P.AddLong("IDT", wfPomStep.IdStepTemplate);
 					// Only templates flagged GENERATE = 'Y' get a replacement step. Other steps
-					// are canceled without one, and pomIdNewStep then becomes Int64.MinValue for
-					// the next pass.
+					// are canceled without one, and the next pass links from the step generated
+					// before.
 					bool bGenerateNextAfter = (DB.GetResult(SQL, P) == "Y");
 
 					long pomIdGeneratedStep = Int64.MinValue;
@@ -894,10 +894,9 @@ namespace cz.belletix.workflow.workflowbase
 					long pomNextId = Int64.MinValue;
 					if (dtPomNext.Rows.Count > 0) pomNextId = Convert.ToInt64(dtPomNext.Rows[0]["IDSTEPAFTER"]);
 
-					// The next pass links from the generated step, even when this pass generated
-					// none.
+					// The next pass links from the last generated step.
 					pomIdStep = pomIdReturnStep;
-					pomIdNewStep = pomIdGeneratedStep;
+					if (pomIdGeneratedStep != Int64.MinValue) pomIdNewStep = pomIdGeneratedStep;
 					if (pomNextId != Int64.MinValue)
 						pomIdReturnStep = pomNextId;
 					else

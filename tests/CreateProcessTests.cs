@@ -28,6 +28,7 @@ namespace tests
             Assert.Equal(new[] { "Podání", "Kontrola", "Schválení" }, Db.Steps(db, idProcess).Select(r => (string)r["STEPNAME"]));
             const string ofSteps = " IN (SELECT IDSTEP FROM STEP WHERE IDPROCESS = @ID)";
             Assert.Equal(2, Db.Count(db, "SELECT COUNT(*) FROM STEPSEQUENCE WHERE IDSTEPAFTER" + ofSteps, idProcess));
+            Assert.Equal(2, Db.Count(db, "SELECT COUNT(*) FROM STEPSEQUENCE WHERE IDSTEPBEFORE" + ofSteps, idProcess));
             Assert.Equal(new[] { 5L, 3L, 2L }, Db.Query(db, "SELECT DAYS FROM STEPINTERVAL WHERE IDSTEP" + ofSteps + " ORDER BY IDSTEP", idProcess)
                 .Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
             Assert.Equal(new[] { "The request form is attached.", "Checked by two reviewers.", "The budget covers the request." },

@@ -118,6 +118,22 @@ namespace tests
         }
 
         [Fact]
+        public void BackCopiesOnlyTheGeneratedStepsAndKeepsThemLinked()
+        {
+            var db = Db.Open();
+            long idProcess = Db.StartProcess(db);
+            wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE", "APPROVE" }, new RuleDescription[0], Db.User);
+            wfUtils.ActStep(db, idProcess, "SUBMIT", "NEXT", Owners(Db.Reviewer), Db.User, false);
+            var attributes = Owners(Db.User);
+            attributes[wfActionAttributeType.CodeStepTemplateReturnTo] = "SUBMIT";
+            attributes[wfActionAttributeType.RuleDescriptions] = new RuleDescription[0];
+
+            Assert.Equal(StepActionResult.ACTION_OK, wfUtils.ActStep(db, idProcess, "REVIEW", "BACK", attributes, Db.Reviewer, false));
+
+            Assert.Equal("SUBMIT:INPROCESS REVIEW:INSERT APPROVE:INSERT APPROVE:INSERT", Db.Chain(db, idProcess));
+        }
+
+        [Fact]
         public void BackToATemplateWithoutAStepThrowsAndChangesNothing()
         {
             var db = Db.Open();
@@ -165,23 +181,37 @@ namespace tests
             long idArchive = Convert.ToInt64(archive["IDSTEP"]);
             Assert.Equal(10, Db.Count(db, "SELECT DAYS FROM STEPINTERVAL WHERE IDSTEP = @ID", idArchive));
             Assert.Contains("<RULEDESC>File the documents twice.</RULEDESC>", wfUtils.GetStepRuleDescriptions(db, new[] { idArchive }).Single().ruleDesc);
+
+            Assert.ThrowsAny<Exception>(() => wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE", "NO_SUCH_TEMPLATE" }, new RuleDescription[0], Db.User));
+            Assert.False(db.IsTransactionOpen);
+            Assert.Equal(5, Db.Steps(db, idProcess).Length);
+            Assert.ThrowsAny<Exception>(() => wfProcess.AddStepToProcess(db, idProcess, "NO_SUCH_TEMPLATE", new RuleDescription[0], Db.User));
+            Assert.False(db.IsTransactionOpen);
         }
 
         [Fact]
         public void RemoveStepCancelsAnInsertedStepAndLinksItsNeighbours()
         {
             var db = Db.Open();
-            long idProcess = Db.StartProcess(db);
+            long idProcess = Db.StartProcess(db), idNew = Db.CreateProcess(db);
+            wfUtils.AddStep(db, idProcess, new[] { "ARCHIVE" }, new RuleDescription[0], Db.User);
             long idReview = Db.StepId(db, idProcess, "REVIEW");
             // RemoveStep ends the step's sequences as of one second ago: they must be older than that.
             System.Threading.Thread.Sleep(1100);
 
             wfUtils.RemoveStep(db, idProcess, new[] { "REVIEW" }, Db.User);
 
-            Assert.Equal("SUBMIT:INPROCESS APPROVE:INSERT", Db.Chain(db, idProcess));
+            Assert.Equal("SUBMIT:INPROCESS APPROVE:INSERT ARCHIVE:INSERT", Db.Chain(db, idProcess));
+            Assert.Equal(3, Db.Steps(db, idProcess).Length);
             Assert.Equal("CANCELED", new wfStep(db, idReview).StateCode);
             Assert.Equal(Db.StepId(db, idProcess, "APPROVE"), wfStep.GetNextStepId(db, Db.StepId(db, idProcess, "SUBMIT"), true));
-            Assert.ThrowsAny<Exception>(() => wfUtils.RemoveStep(Db.Open(), idProcess, new[] { "SUBMIT" }, Db.User));
+            Assert.ThrowsAny<Exception>(() => wfUtils.RemoveStep(db, idProcess, new[] { "SUBMIT" }, Db.User));
+            Assert.False(db.IsTransactionOpen);
+            Assert.ThrowsAny<Exception>(() => wfProcess.RemoveStep(db, idProcess, "SUBMIT", Db.User));
+            Assert.False(db.IsTransactionOpen);
+
+            wfUtils.RemoveStep(db, idNew, new[] { "SUBMIT" }, Db.User);
+            Assert.Equal("REVIEW:INSERT APPROVE:INSERT", Db.Chain(db, idNew));
         }
 
         [Fact]
