@@ -250,13 +250,14 @@ namespace cz.belletix.workflow.workflowbase
                 if (dt.Rows.Count == 0)
                 {
                                         
-                    // Closes every currently valid link of this name, in any language and to any
-                    // object, one second before now so the old and new periods do not overlap.
-                    query = "UPDATE OBJECT_NAME SET VALIDTO = @VALIDTO WHERE IDNAME = @IDNAME AND @NOW BETWEEN VALIDFROM AND VALIDTO";
+                    // Closes the object's currently valid name link in this language, one second
+                    // before now so the old and new periods do not overlap.
+                    query = "UPDATE OBJECT_NAME SET VALIDTO = @VALIDTO WHERE ID0 = @ID0 AND IDLANGUAGE = @IDLANGUAGE AND @NOW BETWEEN VALIDFROM AND VALIDTO";
                     pc = new ParameterCollection(this.mDB);
                     pc.AddDateTime("VALIDTO", DateTime.Now.AddSeconds(-1d));
                     pc.AddDateTime("NOW", DateTime.Now);
-                    pc.AddLong("IDNAME", base.ID);
+                    pc.AddLong("ID0", id0);
+                    pc.AddLong("IDLANGUAGE", idLanguage);
                     this.mDB.ExecuteNonQuery(query, pc);
                     
                     pc = new ParameterCollection(this.mDB);

@@ -376,11 +376,20 @@ namespace cz.belletix.workflow.workflowbase
                 // Case INSERT of new object <= 0
                 if (mID <= 0 || mIsIDForced)
                     CreateProcess(IdUser);
+                else
+                {
+                    ParameterCollection p = new ParameterCollection(mDB);
+                    p.AddLong("IDPROCESSTEMPLATE", IdProcessTemplate);
+                    p.AddString("CODE", Code);
+                    p.AddLong("IDAUTHOR", IdAuthor);
+                    mDB.InsertOrUpdateRecord(Entity, "process", "IDPROCESS", mID, p);
+                }
 
                 // Name and state are stored through separate calls rather than as PROCESS columns,
-                // which matches how Load reads them back through functions.
+                // which matches how Load reads them back through functions. An unknown state code
+                // fails the save.
                 SetObjectName(Name, IdUser);
-                SetObjectState(StateCode, IdUser);
+                jmsException.MinusCheck(SetObjectState(StateCode, IdUser), "State failed.", this);
 
                 if (!bIsTransactionOpened) DB.CommitTransaction();
 

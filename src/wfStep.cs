@@ -123,7 +123,7 @@ namespace cz.belletix.workflow.workflowbase
         {
             CallLoadEvent(this);
 
-            string sql = "SELECT IDSTEPTEMPLATE, IDPROCESS, IDSTEPGROUP, CODE, " +
+            string sql = "SELECT IDSTEP, IDSTEPTEMPLATE, IDPROCESS, IDSTEPGROUP, CODE, " +
               "GetObjectStateCode(IDSTEP, @NOW) STATECODE, GetObjectName(IDSTEP, @CODELANG, @NOW) NAME" +
               " FROM STEP " +
               "WHERE IDSTEP = @ID";
@@ -195,10 +195,10 @@ namespace cz.belletix.workflow.workflowbase
             mID = DR.IDSTEP;
 
             // The log, name and state are written after the insert so they refer to the new ID. A
-            // negative log result throws, so the row insert is rolled back with it.
+            // negative log or state result throws, so the row insert is rolled back with it.
             jmsException.MinusCheck(SetLog(Op, IdUser), "Log failed.", this);
             SetObjectName(Name, IdUser);
-            SetObjectState(StateCode, IdUser);
+            jmsException.MinusCheck(SetObjectState(StateCode, IdUser), "State failed.", this);
 
             if (!IsInTransaction) DB.CommitTransaction();
             mIsChanged = false;

@@ -92,7 +92,8 @@ namespace cz.belletix.workflow.workflowbase
 
       // CODEACTTYPE and NAMEACTTYPE come from the joined LIST row and are read-only here; Save
       // never writes them back.
-      string xSQL = @"SELECT A.IDSTEP,
+      string xSQL = @"SELECT A.IDSTEPACTION,
+                             A.IDSTEP,
                              A.IDACTTYPE,
                              A.IDUSER,
                              AT.CODE CODEACTTYPE,
@@ -171,7 +172,7 @@ namespace cz.belletix.workflow.workflowbase
       ParameterCollection xPars = new ParameterCollection(DB);
       xPars.AddLong("IDSTEP", IdStep);
       xPars.AddLong("IDACTTYPE", IdActType);
-      xPars.AddString("IDUSER", IdUser);
+      xPars.AddLong("IDUSER", IdUser);
       // The stored action date is always the save time, so a value set through ActionDate is not
       // written.
       xPars.AddDateTime("ACTIONDATE", DateTime.Now);

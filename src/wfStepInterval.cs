@@ -106,7 +106,8 @@ namespace cz.belletix.workflow.workflowbase
       CallLoadEvent(this);
 
       // Nothing here is localized, so no language or time parameters are passed.
-      string xSQL = @"SELECT IDSTEP,
+      string xSQL = @"SELECT IDSTEPINTERVAL,
+                             IDSTEP,
                              IDSTEPINTERVALTEMPLATE,
                              CODEINTERVALTYPE,
                              DAYS,

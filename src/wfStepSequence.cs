@@ -102,7 +102,8 @@ namespace cz.belletix.workflow.workflowbase
     {
       CallLoadEvent(this);
       String qry = @"
-SELECT IDSTEPBEFORE, 
+SELECT IDSTEPSEQUENCE,
+       IDSTEPBEFORE, 
        IDSTEPAFTER, 
        VALIDFROM, 
        VALIDTO 

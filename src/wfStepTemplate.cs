@@ -210,7 +210,7 @@ SELECT IDSTEPTEMPLATE,
         // Name and state are written after the main record so they can use the id just assigned,
         // inside the same transaction.
         SetObjectName(Name, IdUser);
-        SetObjectState(StateCode, IdUser);
+        jmsException.MinusCheck(SetObjectState(StateCode, IdUser), "State failed.", this);
         if (!wasOpenTrans)
           base.DB.CommitTransaction();
         mIsChanged = false;

@@ -34,7 +34,7 @@ namespace cz.belletix.db
             Add(name, value);
         }
 
-        public void AddString(string name, object value)
+        public void AddString(string name, string value)
         {
             Add(name, value);
         }

@@ -18,6 +18,8 @@ namespace tests
             var process = new wfProcess(db, idProcess, "EN");
             process.StateCode = "INPROCESS";
             process.Name = "Holiday request";
+            process.Code = "AP/HOLIDAY/1";
+            process.IdAuthor = Db.Manager;
             Assert.Equal(idProcess, process.Save(Db.User));
             var step = new wfStep(db, idStep);
             step.StateCode = "CLOSED";
@@ -25,11 +27,10 @@ namespace tests
             Assert.Equal(idStep, step.Save(Db.User));
 
             process = new wfProcess(db, idProcess, "EN");
-            Assert.Equal(new object[] { 1001L, Db.User, "INPROCESS", "Holiday request" }, new object[] { process.IdProcessTemplate, process.IdAuthor, process.StateCode, process.Name });
-            Assert.StartsWith("AP/", process.Code);
+            Assert.Equal(new object[] { 1001L, Db.Manager, "INPROCESS", "Holiday request", "AP/HOLIDAY/1" }, new object[] { process.IdProcessTemplate, process.IdAuthor, process.StateCode, process.Name, process.Code });
             Assert.Equal("Žádost", new wfProcess(db, idProcess).Name);
             step = new wfStep(db, idStep);
-            Assert.Equal(new object[] { 1022L, idProcess, "CLOSED", "Review by the head" }, new object[] { step.IdStepTemplate, step.IdProcess, step.StateCode, step.Name });
+            Assert.Equal(new object[] { idStep, 1022L, idProcess, "CLOSED", "Review by the head" }, new object[] { step.DR.IDSTEP, step.IdStepTemplate, step.IdProcess, step.StateCode, step.Name });
             Assert.Equal(0, step.Save(Db.User));
             Assert.False(new wfProcess(db, -5).IsLoaded);
             Assert.False(new wfStep(db, -5).IsLoaded);
@@ -76,6 +77,12 @@ namespace tests
             var name = new wfName(db, idName);
             Assert.Equal(new object[] { "Sick leave", idProcess }, new object[] { name.Name, name.DR.ID0 });
             Assert.Equal(1, Db.Count(db, "SELECT COUNT(*) FROM OBJECT_NAME WHERE ID0 = @ID AND IDLANGUAGE = 2 AND @NOW BETWEEN VALIDFROM AND VALIDTO", idProcess));
+            var other = new wfName(db);
+            other.Name = "Leave";
+            other.Save(Db.User);
+            other.AssocNameToObject(idProcess, 2, Db.User);
+            Assert.Equal("Leave", wfObject.GetObjectName(db, idProcess, "EN"));
+            Assert.Equal(1, Db.Count(db, "SELECT COUNT(*) FROM OBJECT_NAME WHERE ID0 = @ID AND IDLANGUAGE = 2 AND @NOW BETWEEN VALIDFROM AND VALIDTO", idProcess));
             Assert.ThrowsAny<Exception>(() => new wfProcess(db, idProcess, "XX").SetObjectName("Žádanka", Db.User));
         }
 
@@ -89,6 +96,12 @@ namespace tests
             long idState = process.SetObjectState("CLOSED", Db.User);
             Assert.Equal(idState, process.SetObjectState("CLOSED", Db.User));
             Assert.Equal(-1001, process.SetObjectState("NO_SUCH_STATE", Db.User));
+            db.BeginTransaction();
+            long idOther = Db.CreateProcess(db);
+            process.StateCode = "NO_SUCH_STATE";
+            Assert.Equal(-1001, process.Save(Db.User));
+            db.CommitTransaction();
+            Assert.True(new wfProcess(Db.Open(), idOther).IsLoaded);
 
             Assert.Equal("CLOSED", new wfProcess(db, idProcess).StateCode);
             Assert.Equal(1, Db.Count(db, "SELECT COUNT(*) FROM OBJECT_STATE WHERE ID0 = @ID AND @NOW BETWEEN VALIDFROM AND VALIDTO", idProcess));
