@@ -13,10 +13,10 @@ namespace cz.belletix.db
         // the log find an object by ID0 alone.
         private const string KeySequence = "SEQ_ID";
 
-        // Oracle's "FROM t [WHERE w] START WITH s CONNECT BY PRIOR a = b [AND c]", which MariaDB
-        // lacks; c ends before ")" or ORDER BY.
+        // Oracle's "FROM t START WITH s CONNECT BY PRIOR a = b AND c", which MariaDB lacks; c ends
+        // before ")" or ORDER BY.
         private static readonly Regex ConnectBy = new Regex(
-            @"FROM\s+(?<t>\w+)(?:\s+WHERE\s+(?<w>(?:(?!\b(?:FROM|WHERE)\b).)+?))?\s+START\s+WITH\s+(?<s>.+?)\s+CONNECT\s+BY\s+PRIOR\s+(?<a>\w+)\s*=\s*(?<b>\w+)(?:\s+AND\s+(?<c>.+?))?(?=\s*\)|\s+ORDER\s+BY\b|\s*$)",
+            @"FROM\s+(?<t>\w+)\s+START\s+WITH\s+(?<s>.+?)\s+CONNECT\s+BY\s+PRIOR\s+(?<a>\w+)\s*=\s*(?<b>\w+)\s+AND\s+(?<c>.+?)(?=\s*\)|\s+ORDER\s+BY\b|\s*$)",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         private readonly MySqlConnection mConnection;
@@ -101,14 +101,11 @@ namespace cz.belletix.db
 
         private MySqlCommand CreateCommand(string sql, ParameterCollection pc)
         {
-            // The walk goes from the rows of START WITH to the child rows that meet c; WHERE filters
-            // after it, as in Oracle.
+            // The walk goes from the rows of START WITH to the child rows that meet c, as in Oracle.
             sql = ConnectBy.Replace(sql, m =>
                 "FROM (WITH RECURSIVE H AS (SELECT T.*, 1 AS \"LEVEL\" FROM " + m.Groups["t"] + " T WHERE " + m.Groups["s"] +
-                " UNION ALL SELECT T.*, H.\"LEVEL\" + 1 FROM " +
-                (m.Groups["c"].Success ? "(SELECT * FROM " + m.Groups["t"] + " WHERE " + m.Groups["c"] + ")" : m.Groups["t"].Value) +
-                " T JOIN H ON T." + m.Groups["b"] + " = H." + m.Groups["a"] + ") SELECT * FROM H) " + m.Groups["t"] +
-                (m.Groups["w"].Success ? " WHERE " + m.Groups["w"] : ""));
+                " UNION ALL SELECT T.*, H.\"LEVEL\" + 1 FROM (SELECT * FROM " + m.Groups["t"] + " WHERE " + m.Groups["c"] +
+                ") T JOIN H ON T." + m.Groups["b"] + " = H." + m.Groups["a"] + ") SELECT * FROM H) " + m.Groups["t"]);
             MySqlCommand cmd = new MySqlCommand(sql, Connection, mTransaction);
             if (pc != null) cmd.Parameters.AddRange(pc.Parameters);
             return cmd;
