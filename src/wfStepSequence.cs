@@ -188,7 +188,7 @@ SELECT IDSTEPSEQUENCE,
         { }
         mLastError = ex;
         // Errors come back as negative codes instead of exceptions; the cause stays in mLastError.
-        return (ex is jmsException) ? ((jmsException)ex).RetId : (short)-1001;
+        return (ex is jmsException) ? ((jmsException)ex).RetId : -1001;
       }
     }
     #endregion

@@ -225,7 +225,7 @@ SELECT IDSTEPTEMPLATE,
         catch
         { }
         mLastError = ex;
-        return (ex is jmsException) ? ((jmsException)ex).RetId : (short)-1001;
+        return (ex is jmsException) ? ((jmsException)ex).RetId : -1001;
       }
     }
 
