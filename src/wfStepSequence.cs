@@ -154,12 +154,12 @@ SELECT IDSTEPSEQUENCE,
       Boolean wasOpenTrans = base.DB.IsTransactionOpen;
       if (!wasOpenTrans)
         base.DB.BeginTransaction();
-      String sState;
+      String sLogOperation;
       // A forced id is written as a creation even when it is positive.
       if (mID > 0 && !mIsIDForced)
-        sState = "STEPSEQUENCE_UPDATED";
+        sLogOperation = "STEPSEQUENCE_UPDATED";
       else
-        sState = "STEPSEQUENCE_CREATED";
+        sLogOperation = "STEPSEQUENCE_CREATED";
       ParameterCollection cp = new ParameterCollection(base.DB);
       cp.AddLong("IDSTEPBEFORE", IdStepBefore);
       cp.AddLong("IDSTEPAFTER", IdStepAfter);
@@ -170,7 +170,7 @@ SELECT IDSTEPSEQUENCE,
         DR.IDSTEPSEQUENCE = mDB.InsertOrUpdateRecord(base.Entity, "stepsequence", "IDSTEPSEQUENCE", mID, cp);
         mID = DR.IDSTEPSEQUENCE;
         // A failed log write throws, so the record insert is rolled back with it.
-        jmsException.MinusCheck(SetLog(sState, IdUser), "Log failed.", this);
+        jmsException.MinusCheck(SetLog(sLogOperation, IdUser), "Log failed.", this);
         if (!wasOpenTrans)
           base.DB.CommitTransaction();
         mIsChanged = false;

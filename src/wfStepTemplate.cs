@@ -190,11 +190,11 @@ SELECT IDSTEPTEMPLATE,
       Boolean wasOpenTrans = base.DB.IsTransactionOpen;
       if (!wasOpenTrans)
         base.DB.BeginTransaction();
-      String sState;
+      String sLogOperation;
       if (mID > 0 && !mIsIDForced)
-        sState = "STEPTEMPLATE_UPDATED";
+        sLogOperation = "STEPTEMPLATE_UPDATED";
       else
-        sState = "STEPTEMPLATE_CREATED";
+        sLogOperation = "STEPTEMPLATE_CREATED";
       ParameterCollection cp = new ParameterCollection(base.DB);
       cp.AddLong("IDPROCESSTEMPLATE", IdProcessTemplate);
       cp.AddLong("IDSTEPGROUPTEMPLATE", IdStepGroupTemplate);      
@@ -206,7 +206,7 @@ SELECT IDSTEPTEMPLATE,
       {
         DR.IDSTEPTEMPLATE = mDB.InsertOrUpdateRecord(base.Entity, "steptemplate", "IDSTEPTEMPLATE", mID, cp);
         mID = DR.IDSTEPTEMPLATE;
-        jmsException.MinusCheck(SetLog(sState, IdUser), "Log failed.", this);
+        jmsException.MinusCheck(SetLog(sLogOperation, IdUser), "Log failed.", this);
         // Name and state are written after the main record so they can use the id just assigned,
         // inside the same transaction.
         SetObjectName(Name, IdUser);
