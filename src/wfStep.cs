@@ -616,9 +616,9 @@ namespace cz.belletix.workflow.workflowbase
 
 				// Rights are skipped because the next step is not yet INPROCESS, and
 				// CanStepBeActed would reject it.
-				StepActionResult opensactact = NextStep.OpenStep(idUser, idNextStepOwners, true);
-				if(opensactact != StepActionResult.ACTION_OK)
-					throw new Exception("Can not Open Next Step: " + opensactact.ToString());
+				StepActionResult openResult = NextStep.OpenStep(idUser, idNextStepOwners, true);
+				if(openResult != StepActionResult.ACTION_OK)
+					throw new Exception("Can not Open Next Step: " + openResult.ToString());
 
 				if (!IsInTransaction) DB.CommitTransaction();
 				return StepActionResult.ACTION_OK;
