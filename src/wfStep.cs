@@ -308,15 +308,15 @@ namespace cz.belletix.workflow.workflowbase
 					if (!IsInTransaction) DB.CommitTransaction();
 					return Convert.ToInt64(dt.Rows[0]["IDSTEPOWNER"]);
 				}
-				long ID = 0;
+				long idStepOwner = 0;
 				P = new ParameterCollection(DB);
 				P.AddLong("IDSTEP", base.ID);
 				P.AddLong("IDUSER", idUserOwner);
 				P.AddDateTime("VALIDFROM", DateTime.Now);
 				P.AddDateTime("VALIDTO", wfConst.MaxDate);
-				ID = DB.InsertOrUpdateRecord("StepOwner", "stepowner", "IdStepOwner", ID, P);
+				idStepOwner = DB.InsertOrUpdateRecord("StepOwner", "stepowner", "IdStepOwner", idStepOwner, P);
 				if (!IsInTransaction) DB.CommitTransaction();
-				return ID;
+				return idStepOwner;
 			}
 			catch
 			{
@@ -340,9 +340,9 @@ namespace cz.belletix.workflow.workflowbase
 				P.AddDateTime("NOW", DateTime.Now);
 				DB.ExecuteNonQuery(SQL, P);
 
-				long ID = AddStepOwner(idUserOwner, idUser);
+				long idStepOwner = AddStepOwner(idUserOwner, idUser);
 				if (!IsInTransaction) DB.CommitTransaction();
-				return ID;
+				return idStepOwner;
 			}
 			catch
 			{
@@ -498,11 +498,11 @@ namespace cz.belletix.workflow.workflowbase
 			DO.IdUser = IdUser;
 			DO.IdActType = wfList.GetIdActType(DB, codeActType);
 			DO.ActionDate = DateTime.Now;
-			long ID = DO.Save(IdUser);
+			long idStepAction = DO.Save(IdUser);
 			// A negative save result is turned into the action's stored exception, so callers see
 			// a throw and not a code.
-			if (ID < 0) throw DO.LastError;
-			return ID;
+			if (idStepAction < 0) throw DO.LastError;
+			return idStepAction;
 		}
 
 		/// <summary>
