@@ -235,22 +235,22 @@ namespace cz.belletix.workflow.workflowbase
 			// now get next step
 			string stepToAdd = string.Empty;
 			string orderByExpression = string.Empty;
-			long idCurrentStep = long.MinValue;
+			long idCurrentStepTemplate = long.MinValue;
 
 			// long.MinValue marks "no active step". In that case the loop never runs and the
 			// returned set has one empty table.
-			long idActivStep = wfProcess.GetActiveStepId(idProcess,DB);
-			if(idActivStep != long.MinValue)
+			long idActiveStep = wfProcess.GetActiveStepId(idProcess,DB);
+			if(idActiveStep != long.MinValue)
 			{
-				wfStep currentStep = new wfStep(DB,idActivStep);
-				idCurrentStep = currentStep.IdStepTemplate;
+				wfStep currentStep = new wfStep(DB,idActiveStep);
+				idCurrentStepTemplate = currentStep.IdStepTemplate;
 			}
 
 			int orderCounter = 0;
 			// Walks the template sequence forward from the active step's template, taking only the
 			// first successor row each time. A cycle in STEPTEMPLATESEQUENCE would keep this loop
 			// running, because only a missing successor ends it.
-			while(idCurrentStep != long.MinValue)
+			while(idCurrentStepTemplate != long.MinValue)
 			{
 				sqlCmd =
 				"SELECT IDSTEPTEMPLATEAFTER " +
@@ -259,7 +259,7 @@ namespace cz.belletix.workflow.workflowbase
 				"AND @NOW BETWEEN VALIDFROM AND VALIDTO";
 
 				prms = new ParameterCollection(DB);
-				prms.AddInt("IDSTEP",idCurrentStep);				
+				prms.AddInt("IDSTEP",idCurrentStepTemplate);				
 				prms.AddDateTime("NOW",DateTime.Now);
 
 				DataTable nextStep = new DataTable();
@@ -267,20 +267,20 @@ namespace cz.belletix.workflow.workflowbase
 
 				if(nextStep.Rows.Count > 0)
 				{
-					idCurrentStep = Convert.ToInt64(nextStep.Rows[0]["IDSTEPTEMPLATEAFTER"]);
-					DataRow[] exists = currentSteps.Select("IDSTEPTEMPLATE = " + idCurrentStep.ToString());
+					idCurrentStepTemplate = Convert.ToInt64(nextStep.Rows[0]["IDSTEPTEMPLATEAFTER"]);
+					DataRow[] exists = currentSteps.Select("IDSTEPTEMPLATE = " + idCurrentStepTemplate.ToString());
 					// Templates that already have a step in state INSERT are passed over, but the
 					// walk still goes on through them to later successors.
 					if(exists.Length == 0){ // we can add this step
-						stepToAdd += idCurrentStep + ", ";
+						stepToAdd += idCurrentStepTemplate + ", ";
 						// Builds DECODE pairs (template id, position). For example, successors 12
 						// then 15 give "12, 0, 15, 1, ", so templates sort in chain order and
 						// anything else sorts as 99.
-						orderByExpression += idCurrentStep + ", " + orderCounter.ToString() + ", ";
+						orderByExpression += idCurrentStepTemplate + ", " + orderCounter.ToString() + ", ";
 						orderCounter++;
 					}
 				}else{
-					idCurrentStep = long.MinValue;
+					idCurrentStepTemplate = long.MinValue;
 				}
 			}
 			DataSet stepDs = new DataSet();
