@@ -880,9 +880,6 @@ namespace cz.belletix.workflow.workflowbase
                 //---------------Create stepsequences------ 
 
                 //Find the last step following the active step
-                wfStep currStep = null;
-                wfProcess currProcess = new wfProcess(DB, idProcess);
-
                 // The walk starts from the active step and follows next steps until none is left. The
                 // new step is then linked after the last one found. With no further steps, it goes
                 // right after the active step.
@@ -890,7 +887,6 @@ namespace cz.belletix.workflow.workflowbase
                 Int64 iCurr = idActual;
                 while ((iCurr = wfStep.GetNextStepId(DB, iCurr, true)) != long.MinValue)
                 {
-                    currStep = new wfStep(DB, iCurr);
                     idActual = iCurr;
                 }
 
