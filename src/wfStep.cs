@@ -753,7 +753,7 @@ namespace cz.belletix.workflow.workflowbase
 				ReturnToStep.SetObjectState("CANCELED", idUser);
 
 				// ii) Pravidla
-				long pomIdReturnStep = idNextStep;
+				long pomIdNextStep = idNextStep;
 				long pomIdStep = IdReturnToStep;
 				long pomIdNewStep = NewIdStep;
 				// zkopiruji pravidla nejnovejsiho spjeti se zmenenym datumem platnosti
@@ -786,7 +786,7 @@ namespace cz.belletix.workflow.workflowbase
 					if (SR.Save(idUser) < 0) throw SR.LastError;
 				}
 				// b) Pokud bylo naseldujici a ma se cylus opakovat, Zkopiruji pomoci jednoho kroku (TemplateObjectHistoryState.Reopened pro sekvenci .. kroky projdou opakovane) 
-				while (pomIdReturnStep != Int64.MinValue)
+				while (pomIdNextStep != Int64.MinValue)
 				{
 					stepCode = "S/" + StartTime.Year + "/" + StartTime.Month.ToString().PadLeft(2, ' ') + "/";
 					//ukoncim seznam naasledujici sekvenci
@@ -794,13 +794,13 @@ namespace cz.belletix.workflow.workflowbase
 					P = new ParameterCollection(DB);
 					P.AddDateTime("VALIDTO", StartTime.AddSeconds(-1));
 					P.AddLong("IDBEF", pomIdStep); // nasledujci krok canceluji
-					P.AddLong("IDAFT", pomIdReturnStep);
+					P.AddLong("IDAFT", pomIdNextStep);
 					P.AddDateTime("NOW", DateTime.Now);
 					DB.ExecuteNonQuery(SQL, P);
 
 					// krok canceluji	
 
-					wfStep wfPomStep = new wfStep(mDB, pomIdReturnStep); string pomCodeStepTemplate = wfPomStep.getCodeStepTemplate();
+					wfStep wfPomStep = new wfStep(mDB, pomIdNextStep); string pomCodeStepTemplate = wfPomStep.getCodeStepTemplate();
 					wfPomStep.SetObjectState("CANCELED", idUser);
 					// vytvorim novy
 					SQL = "SELECT GENERATE FROM STEPTEMPLATE WHERE IDSTEPTEMPLATE = @IDT";
@@ -836,7 +836,7 @@ namespace cz.belletix.workflow.workflowbase
 						// iv] intervaly
 						SQL = "SELECT CODEINTERVALTYPE, IDACTTYPE, IDSTEPINTERVALTEMPLATE, DAYS, MANUALLY FROM STEPINTERVAL WHERE IDSTEP = @IDSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO";
 						P = new ParameterCollection(mDB);
-						P.AddLong("IDSTEP", pomIdReturnStep);
+						P.AddLong("IDSTEP", pomIdNextStep);
 						P.AddDateTime("NOW", DateTime.Now);
 						dtRul = new DataTable();
 						mDB.FillDataTable(dtRul, SQL, P);
@@ -858,7 +858,7 @@ namespace cz.belletix.workflow.workflowbase
 						// v]  pravidla
 						SQL = "SELECT IDSTEPRULETEMPLATE, ID0, RULEDESC, MANUALLYEDITED FROM STEPRULE WHERE ID0 = @IDSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO";
 						P = new ParameterCollection(mDB);
-						P.AddLong("IDSTEP", pomIdReturnStep);
+						P.AddLong("IDSTEP", pomIdNextStep);
 						P.AddDateTime("NOW", DateTime.Now);
 						dtRul = new DataTable();
 						mDB.FillDataTable(dtRul, SQL, P);
@@ -886,7 +886,7 @@ namespace cz.belletix.workflow.workflowbase
 					// najdu nasledujici
 					SQL = "SELECT IDSTEPAFTER FROM STEPSEQUENCE WHERE IDSTEPBEFORE = @IDSTEP AND @NOW BETWEEN VALIDFROM AND VALIDTO AND GetObjectStateCode(IDSTEPAFTER, @NOW) != 'CANCELED'";
 					P = new ParameterCollection(DB);
-					P.AddLong("IDSTEP", pomIdReturnStep);
+					P.AddLong("IDSTEP", pomIdNextStep);
 					P.AddDateTime("NOW", DateTime.Now);
 
 					DataTable dtPomNext = new DataTable();
@@ -895,12 +895,12 @@ namespace cz.belletix.workflow.workflowbase
 					if (dtPomNext.Rows.Count > 0) pomNextId = Convert.ToInt64(dtPomNext.Rows[0]["IDSTEPAFTER"]);
 
 					// The next pass links from the last generated step.
-					pomIdStep = pomIdReturnStep;
+					pomIdStep = pomIdNextStep;
 					if (pomIdGeneratedStep != Int64.MinValue) pomIdNewStep = pomIdGeneratedStep;
 					if (pomNextId != Int64.MinValue)
-						pomIdReturnStep = pomNextId;
+						pomIdNextStep = pomNextId;
 					else
-						pomIdReturnStep = Int64.MinValue;
+						pomIdNextStep = Int64.MinValue;
 				}
 				#endregion 3
 
