@@ -800,7 +800,7 @@ namespace cz.belletix.workflow.workflowbase
 
 					// krok canceluji	
 
-					wfStep wfPomStep = new wfStep(mDB, pomIdNextStep); string pomCodeStepTemplate = wfPomStep.getCodeStepTemplate();
+					wfStep wfPomStep = new wfStep(mDB, pomIdNextStep);
 					wfPomStep.SetObjectState("CANCELED", idUser);
 					// vytvorim novy
 					SQL = "SELECT GENERATE FROM STEPTEMPLATE WHERE IDSTEPTEMPLATE = @IDT";
