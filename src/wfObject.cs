@@ -31,10 +31,10 @@ namespace cz.belletix.workflow.workflowbase
         }
 
         public wfObject(DBLib LibDb, long ID, string codeLanguage)
-            : base(LibDb, ID)
+            : base(LibDb)
         {
             this.mCodeLanguage = codeLanguage;
-            // The base constructor loaded the object in the default language.
+            // Loaded here, once the language is set, and not by the base constructor.
             Load(ID);
         }
 
